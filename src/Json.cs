@@ -468,17 +468,17 @@ public class Json : MonoBehaviour {
 			// Flags are stored as the text "1" or "0". JsonLoad treats anything other than "0" as
 			// true.
 			if(SingletonDontDestroy<VerifyManager>.Instance._stageClearCouponCheck[i])
-				n["StageClearCouponCheck"+i]=1.ToString();
+				n["StageClearCouponCheck"][string.Format("StageClearCouponCheck{0:00}",i)]=1.ToString();
 			else
-				n["StageClearCouponCheck"+i]=0.ToString();
+				n["StageClearCouponCheck"][string.Format("StageClearCouponCheck{0:00}",i)]=0.ToString();
 		}
 		
 		for(int i=0;i<SingletonDontDestroy<VerifyManager>.Instance._characterUnlock.Length;i++)
 		{
 			if(SingletonDontDestroy<VerifyManager>.Instance._characterUnlock[i])
-				n["CharacterUnlock"+i]=1.ToString();
+				n["CharacterUnlock"][string.Format("CharacterUnlock{0:00}",i)]=1.ToString();
 			else
-				n["CharacterUnlock"+i]=0.ToString();
+				n["CharacterUnlock"][string.Format("CharacterUnlock{0:00}",i)]=0.ToString();
 		}
 		
 		// As with the first take-character list, name, ID and class are written together per index
@@ -506,65 +506,65 @@ public class Json : MonoBehaviour {
 		for(int i=0;i<SingletonDontDestroy<VerifyManager>.Instance._zombieKillCheck.Length;i++)
 		{
 			if(SingletonDontDestroy<VerifyManager>.Instance._zombieKillCheck[i])
-				n["ZombieKillCheck"+i]=1.ToString();
+				n["ZombieKillCheck"][string.Format("ZombieKillCheck{0:00}",i)]=1.ToString();
 			else
-				n["ZombieKillCheck"+i]=0.ToString();
+				n["ZombieKillCheck"][string.Format("ZombieKillCheck{0:00}",i)]=0.ToString();
 		}
 		
 		for(int i=0;i<SingletonDontDestroy<VerifyManager>.Instance._colleagueCheck.Length;i++)
 		{
 			if(SingletonDontDestroy<VerifyManager>.Instance._colleagueCheck[i])
-				n["ColleagueCheck"+i]=1.ToString();
+				n["ColleagueCheck"][string.Format("ColleagueCheck{0:00}",i)]=1.ToString();
 			else
-				n["ColleagueCheck"+i]=0.ToString();
+				n["ColleagueCheck"][string.Format("ColleagueCheck{0:00}",i)]=0.ToString();
 		}
 		
 		for(int i=0;i<SingletonDontDestroy<VerifyManager>.Instance._starCheck.Length;i++)
 		{
 			if(SingletonDontDestroy<VerifyManager>.Instance._starCheck[i])
-				n["StarCheck"+i]=1.ToString();
+				n["StarCheck"][string.Format("StarCheck{0:00}",i)]=1.ToString();
 			else
-				n["StarCheck"+i]=0.ToString();
+				n["StarCheck"][string.Format("StarCheck{0:00}",i)]=0.ToString();
 		}
 		
 		for(int i=0;i<SingletonDontDestroy<VerifyManager>.Instance._stageCheck.Length;i++)
 		{
 			if(SingletonDontDestroy<VerifyManager>.Instance._stageCheck[i])
-				n["StageCheck"+i]=1.ToString();
+				n["StageCheck"][string.Format("StageCheck{0:00}",i)]=1.ToString();
 			else
-				n["StageCheck"+i]=0.ToString();
+				n["StageCheck"][string.Format("StageCheck{0:00}",i)]=0.ToString();
 		}
 		
 		for(int i=0;i<SingletonDontDestroy<VerifyManager>.Instance._levelUpCheck.Length;i++)
 		{
 			if(SingletonDontDestroy<VerifyManager>.Instance._levelUpCheck[i])
-				n["LevelUpCheck"+i]=1.ToString();
+				n["LevelUpCheck"][string.Format("LevelUpCheck{0:00}",i)]=1.ToString();
 			else
-				n["LevelUpCheck"+i]=0.ToString();
+				n["LevelUpCheck"][string.Format("LevelUpCheck{0:00}",i)]=0.ToString();
 		}
 
 		for(int i=0;i<SingletonDontDestroy<VerifyManager>.Instance._pickUpCheck.Length;i++)
 		{
 			if(SingletonDontDestroy<VerifyManager>.Instance._pickUpCheck[i])
-				n["PickUpCheck"+i]=1.ToString();
+				n["PickUpCheck"][string.Format("PickUpCheck{0:00}",i)]=1.ToString();
 			else
-				n["PickUpCheck"+i]=0.ToString();
+				n["PickUpCheck"][string.Format("PickUpCheck{0:00}",i)]=0.ToString();
 		}
 
 		for(int i=0;i<SingletonDontDestroy<VerifyManager>.Instance._bossAttackCheck.Length;i++)
 		{
 			if(SingletonDontDestroy<VerifyManager>.Instance._bossAttackCheck[i])
-				n["BossAttackCheck"+i]=1.ToString();
+				n["BossAttackCheck"][string.Format("BossAttackCheck{0:00}",i)]=1.ToString();
 			else
-				n["BossAttackCheck"+i]=0.ToString();
+				n["BossAttackCheck"][string.Format("BossAttackCheck{0:00}",i)]=0.ToString();
 		}
 		
 		for(int i=0;i<SingletonDontDestroy<VerifyManager>.Instance._aboriginalRescueCheck.Length;i++)
 		{
 			if(SingletonDontDestroy<VerifyManager>.Instance._aboriginalRescueCheck[i])
-				n["AboriginalRescueCheck"+i]=1.ToString();
+				n["AboriginalRescueCheck"][string.Format("AboriginalRescueCheck{0:00}",i)]=1.ToString();
 			else
-				n["AboriginalRescueCheck"+i]=0.ToString();
+				n["AboriginalRescueCheck"][string.Format("AboriginalRescueCheck{0:00}",i)]=0.ToString();
 		}
 
 		// Serializes the whole object once, at the end, so every key set above is included. P then

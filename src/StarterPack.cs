@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TBL;
+using DataTable = TBL.DataTable;
 
 public class StarterPack : MonoBehaviour
 {

@@ -2,26 +2,26 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using System.Collections;
 
+public enum UIState
+{
+    Main, // Default State
+    PowerUp, // PowerUp UI State
+    CharacterBatch, // Character Batch UI State
+    CharacterCommonChoose, // Character Common Choose UI State
+    CharacterRareChoose, // Character Rare Choose UI State
+    Depository, // Depository UI State
+    Item, //Item UI State
+    GameMap, //GameMap UI State
+    Gem, // Gem UI State
+    RocketInfo // RocketInfomation UI State
+};
+
 /// <summary>
 /// Main-menu controller. Only one menu screen is tracked at a time in _uiState, and the back button
 /// always returns to Main.
 /// </summary>
 public class UIManager : MonoBehaviour
 {
-
-    public enum UIState
-    {
-        Main, // Default State
-        PowerUp, // PowerUp UI State
-        CharacterBatch, // Character Batch UI State
-        CharacterCommonChoose, // Character Common Choose UI State
-        CharacterRareChoose, // Character Rare Choose UI State
-        Depository, // Depository UI State
-        Item, //Item UI State
-        GameMap, //GameMap UI State
-        Gem, // Gem UI State
-        RocketInfo // RocketInfomation UI State
-    };
 
     /// <summary>
     /// Public, so other scripts and the inspector can set it. BackButton and WaitPowerUp decide

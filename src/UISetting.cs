@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using TBL;
+using DataTable = TBL.DataTable;
 
 /// <summary>
 /// Singleton controller for the in-game HUD. Awake publishes Instance, so other scripts can reach
@@ -550,8 +551,8 @@ public class UISetting : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Order matters in this method. _currentPlanet is advanced before the coin and stage-count
-	/// checks, so those later comparisons see the new value.
+	/// Order matters in this method. _currentPlanet is advanced after the coin and stage-count
+	/// checks, so those comparisons see the stage just won as the furthest unlocked one.
 	/// </summary>
 	public void GameVictory()
 	{
@@ -565,14 +566,6 @@ public class UISetting : MonoBehaviour {
 		for(int i=0; i<_player.Length; i++)
 		{
 			_player[i].GetComponent<Energy>().enabled = false;
-		}
-
-		// _currentPlanet counts from 1 while _stage counts from 0, so this matches when the stage
-		// just won is the furthest unlocked one.
-		if(VerifyManager.Instance._currentPlanet == (_stage+1))
-		{
-			VerifyManager.Instance._currentPlanet ++;
-			PlayerPrefs.SetInt("CurrentPlanet", VerifyManager.Instance._currentPlanet);
 		}
 
 		//Star
@@ -594,7 +587,6 @@ public class UISetting : MonoBehaviour {
 
 		if(_cont == 3)
 		{
-			// This comparison runs after the possible increment above.
 			if(_stage+1 == VerifyManager.Instance._currentPlanet)
 			{
 				// Coin payout by star count: full, a half, or a third of PlanetCoin on one branch,
@@ -720,6 +712,14 @@ public class UISetting : MonoBehaviour {
 			VerifyManager.Instance._stageCount ++;
 			PlayerPrefs.SetInt("StageCount", VerifyManager.Instance._stageCount);
 			GoogleConnet.Instance.Stage_IncrementAchievement();
+		}
+
+		// _currentPlanet counts from 1 while _stage counts from 0, so this matches when the stage
+		// just won is the furthest unlocked one.
+		if(VerifyManager.Instance._currentPlanet == (_stage+1))
+		{
+			VerifyManager.Instance._currentPlanet ++;
+			PlayerPrefs.SetInt("CurrentPlanet", VerifyManager.Instance._currentPlanet);
 		}
 
 		GoogleConnet.Instance.KillZombieLeaderboard();

@@ -1,0 +1,9 @@
+/// <summary>
+/// Rarity of a unit. Common is the default.
+/// </summary>
+public enum CharacterKind
+{
+    Common,
+    Rare,
+    Legend
+}

@@ -1,0 +1,25 @@
+// Stand-ins for UnityEngine.Application, RuntimePlatform and SystemLanguage: the platform and
+// system language are set by the host; OpenURL prints the address; Quit sends OnApplicationQuit
+// and asks the host to stop (Engine.QuitRequested).
+using System;
+
+namespace UnityEngine;
+
+public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
+
+public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Spanish = 34, Unknown = 42 }
+
+public static class Application
+{
+    public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+    public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+
+    public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
+
+    public static void Quit()
+    {
+        if (Engine.QuitRequested) return;
+        Engine.QuitRequested = true;
+        Engine.SendAll("OnApplicationQuit");
+    }
+}

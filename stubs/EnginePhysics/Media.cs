@@ -1,0 +1,142 @@
+// Stand-ins for UnityEngine.Animation, AudioSource, AudioClip, ParticleSystem, Renderer, MeshRenderer,
+// Material, Texture, Texture2D and GUI. Nothing is drawn or played: Animation and AudioSource record
+// what was asked (lastPlayed/playCount, isPlaying, AudioSource.PlayLog); GUI draws nothing.
+using System.Collections.Generic;
+
+namespace UnityEngine;
+
+public class Animation : Behaviour
+{
+    public string lastPlayed;   // clip name of the last Play call
+    public int playCount;       // number of Play calls
+
+    public bool Play(string animation)
+    {
+        lastPlayed = animation;
+        playCount++;
+        return true;
+    }
+}
+
+public class AudioClip : Object
+{
+    public AudioClip() { }
+    public AudioClip(string name) { this.name = name; }
+
+    public float length { get; internal set; } = 1f;   // seconds; blank clips last one second
+}
+
+public class AudioSource : Behaviour
+{
+    // Last sounds started by any AudioSource ("clip name" or "(none)"), oldest first, at most 256.
+    public static readonly List<string> PlayLog = new List<string>();
+
+    public AudioClip clip;
+    public float volume = 1f;
+    public bool loop;
+    public bool mute;
+    public float minDistance = 1f;
+    public float maxDistance = 500f;
+    public int playCount;
+    bool m_Playing;
+    float m_StartTime;
+
+    public bool isPlaying => m_Playing && (loop || clip == null || Time.time - m_StartTime < clip.length);
+
+    public void Play()
+    {
+        m_Playing = true;
+        m_StartTime = Time.time;
+        playCount++;
+        PlayLog.Add(clip != null ? clip.name : "(none)");
+        if (PlayLog.Count > 256) PlayLog.RemoveAt(0);
+    }
+
+    public void Stop() { m_Playing = false; }
+}
+
+public class ParticleSystem : Component
+{
+    internal float m_Duration = 5f;
+    internal bool m_EmissionEnabled = true;
+
+    public MainModule main => new MainModule(this);
+    public EmissionModule emission => new EmissionModule(this);
+
+    // Module structs point at their system, as in Unity: setting through a copy changes the system.
+    public struct MainModule
+    {
+        readonly ParticleSystem m_System;
+        internal MainModule(ParticleSystem ps) { m_System = ps; }
+        public float duration { get => m_System.m_Duration; set => m_System.m_Duration = value; }
+    }
+
+    public struct EmissionModule
+    {
+        readonly ParticleSystem m_System;
+        internal EmissionModule(ParticleSystem ps) { m_System = ps; }
+        public bool enabled { get => m_System.m_EmissionEnabled; set => m_System.m_EmissionEnabled = value; }
+    }
+}
+
+public class Texture : Object
+{
+    public int width, height;
+}
+
+public class Texture2D : Texture
+{
+    public Texture2D() { }
+    public Texture2D(int width, int height) { this.width = width; this.height = height; }
+}
+
+public class Material : Object
+{
+    internal Renderer m_Owner;
+    readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
+
+    public Color color = Color.white;
+    public Texture mainTexture;
+
+    public Material() { }
+    public Material(Material source)
+    {
+        name = source.name; color = source.color; mainTexture = source.mainTexture;
+        foreach (var kv in source.m_Offsets) m_Offsets[kv.Key] = kv.Value;
+    }
+
+    public void SetTextureOffset(string name, Vector2 value) { m_Offsets[name] = value; }
+    public Vector2 GetTextureOffset(string name) => m_Offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero;
+}
+
+public class Renderer : Component
+{
+    bool m_Enabled = true;
+    Material m_Material;
+
+    public bool enabled { get => m_Enabled; set => m_Enabled = value; }
+    public Material sharedMaterial { get => m_Material; set => m_Material = value; }
+
+    // As in Unity, reading material gives this renderer its own instance (a copy of the shared one).
+    public Material material
+    {
+        get
+        {
+            if (m_Material == null || !ReferenceEquals(m_Material.m_Owner, this))
+                m_Material = new Material(m_Material ?? new Material()) { m_Owner = this };
+            return m_Material;
+        }
+        set { m_Material = value; }
+    }
+}
+
+public class MeshRenderer : Renderer
+{
+}
+
+public static class GUI
+{
+    public static void BeginGroup(Rect position) { }
+    public static void EndGroup() { }
+    public static void DrawTexture(Rect position, Texture image) { }
+}

@@ -1,0 +1,92 @@
+// Stand-in for the native local-notification plugins (Stan's Assets Android Native / IOS Native):
+// AndroidNotificationBuilder, AndroidNotificationManager, ISN_LocalNotification,
+// ISN_LocalNotificationsController. Nothing is shown; schedules are recorded in public lists.
+using System;
+using System.Collections.Generic;
+using SA.Common.Models;
+using SA.Common.Pattern;
+
+public class AndroidNotificationBuilder
+{
+    public AndroidNotificationBuilder(int id, string title, string message, int time)
+    {
+        Id = id;
+        Title = title;
+        Message = message;
+        Time = time;
+    }
+
+    public int Id { get; private set; }
+    public string Title { get; private set; }
+    public string Message { get; private set; }
+    /// <summary>Seconds from scheduling until it fires.</summary>
+    public int Time { get; private set; }
+}
+
+public class AndroidNotificationManager : Singleton<AndroidNotificationManager>
+{
+    /// <summary>Notifications scheduled and not cancelled; scheduling an id again replaces it.</summary>
+    public readonly List<AndroidNotificationBuilder> Scheduled = new List<AndroidNotificationBuilder>();
+
+    public int ScheduleLocalNotification(AndroidNotificationBuilder builder)
+    {
+        Scheduled.RemoveAll(b => b.Id == builder.Id);
+        Scheduled.Add(builder);
+        return builder.Id;
+    }
+
+    public void CancelLocalNotification(int id, bool clearFromPrefs = true)
+    {
+        Scheduled.RemoveAll(b => b.Id == id);
+    }
+
+    public void CancelAllLocalNotifications()
+    {
+        Scheduled.Clear();
+    }
+}
+
+public class ISN_LocalNotification
+{
+    private static int _lastId;
+
+    public ISN_LocalNotification(DateTime time, string message, bool useSound = true)
+    {
+        Id = ++_lastId;
+        Date = time;
+        Message = message;
+        UseSound = useSound;
+    }
+
+    public int Id { get; private set; }
+    public DateTime Date { get; private set; }
+    public string Message { get; private set; }
+    public bool UseSound { get; private set; }
+    public string Data { get; private set; }
+    public string SoundName { get; private set; }
+    public int Badges { get; private set; }
+
+    public void SetData(string data) { Data = data; }
+    public void SetSoundName(string soundName) { SoundName = soundName; }
+    public void SetBadgesNumber(int badges) { Badges = badges; }
+
+    public void Schedule()
+    {
+        ISN_LocalNotificationsController.Schedule(this);
+    }
+}
+
+public static class ISN_LocalNotificationsController
+{
+    /// <summary>Every notification scheduled through ISN_LocalNotification.Schedule.</summary>
+    public static readonly List<ISN_LocalNotification> Scheduled = new List<ISN_LocalNotification>();
+
+    public static event System.Action<Result> OnNotificationScheduleResult;
+
+    internal static void Schedule(ISN_LocalNotification notification)
+    {
+        Scheduled.Add(notification);
+        System.Action<Result> handlers = OnNotificationScheduleResult;
+        if (handlers != null) handlers(new Result(true));
+    }
+}
