@@ -173,7 +173,7 @@ public static partial class BattleScenes
             unit._enemyDistance = UnitRange;
             unit._enemyAwayDistance = 10f;
             unit.groundedMask = 1 << GroundLayer;
-            hp._infection = hp._maxInfection = 20;
+            hp._infection = hp._maxInfection = 30;
         }
         else if (ai is ZombieAI zombie)
         {
@@ -191,7 +191,7 @@ public static partial class BattleScenes
         {
             people.walkSpeed = 2f;
             hp._hp = hp._maxHP = 50;
-            hp._infection = hp._maxInfection = 10;
+            hp._infection = hp._maxInfection = 15;
         }
         return go;
     }

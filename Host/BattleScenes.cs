@@ -47,9 +47,25 @@ public static partial class BattleScenes
         return go;
     }
 
-    static int HQCount(int stage) { return Math.Min(5, 1 + (stage - 1) % 10 / 3 + (stage - 1) / 30); }
+    static int HQCount(int stage) { return Math.Min(5, 1 + (stage - 1) % 10 / 4 + (stage - 1) / 30); }
 
     static int HutCount(int stage) { return 1 + (stage - 1) % 10 / 5; }
+
+    // Azimuths of the HQs, huts, boss entry and out-attack entry: HQs and huts alternate, then the two
+    // entries, evenly around the planet, so no structure stands on another's road to the landing zone.
+    static void Azimuths(int hqs, int huts, out float[] hq, out float[] hut, out float boss, out float outAttack)
+    {
+        int slots = hqs + huts + 2, k = 0;
+        hq = new float[hqs];
+        hut = new float[huts];
+        for (int i = 0; i < Math.Max(hqs, huts); i++)
+        {
+            if (i < hqs) hq[i] = 360f * k++ / slots;
+            if (i < huts) hut[i] = 360f * k++ / slots;
+        }
+        boss = 360f * k++ / slots;
+        outAttack = 360f * k / slots;
+    }
 
     static int PeopleNumber(int stage)
     {
@@ -97,7 +113,8 @@ public static partial class BattleScenes
 
         // Zombie HQs (tag Zombie, so units target them) around the planet, each with its waypoint path
         // to the landing zone in RocketPlace.zombieWarkPosition{,1..4}.
-        int hqCount = HQCount(stage);
+        int hqCount = HQCount(stage), hutCount = HutCount(stage), people = PeopleNumber(stage);
+        Azimuths(hqCount, hutCount, out float[] hqPhi, out float[] hutPhi, out float bossPhi, out float outPhi);
         GameObject hqRoot = Child(planet, "ZombieHQs");
         List<ZombieHQ> hqs = new List<ZombieHQ>();
         Transform[][] paths = new Transform[5][];
@@ -106,7 +123,7 @@ public static partial class BattleScenes
         {
             paths[i] = new Transform[0];
             if (i >= hqCount) continue;
-            float phi = 360f * i / hqCount;
+            float phi = hqPhi[i];
             GameObject hq = OnPlanet($"ZombieHQ{i + 1}", hqRoot.transform, 55, phi);
             hq.tag = "Zombie";
             BoxCollider c = hq.AddComponent<BoxCollider>();
@@ -137,12 +154,11 @@ public static partial class BattleScenes
         rocketPlace.zombieWarkPosition4 = paths[4];
 
         // Mud huts (tag MudHut) between the HQs, with one native position per native of the stage.
-        int hutCount = HutCount(stage), people = PeopleNumber(stage);
         GameObject hutRoot = Child(planet, "MudHuts");
         GameObject firstHut = null;
         for (int j = 0; j < hutCount; j++)
         {
-            float phi = 180f / hqCount + 360f * j / hutCount;
+            float phi = hutPhi[j];
             GameObject hut = OnPlanet($"MudHut{j + 1}", hutRoot.transform, 30, phi);
             if (firstHut == null) firstHut = hut;
             hut.tag = "MudHut";
@@ -161,16 +177,16 @@ public static partial class BattleScenes
             int count = people / hutCount + (j < people % hutCount ? 1 : 0);
             Transform[] spots = new Transform[count];
             for (int k = 0; k < count; k++)
-                spots[k] = OnPlanet($"PeoplePosition{k + 1}", hut.transform, 30 - 4, phi + (k - (count - 1) / 2f) * 6, 0.2f).transform;
+                spots[k] = OnPlanet($"PeoplePosition{k + 1}", hut.transform, 30 - 5, phi + (k - (count - 1) / 2f) * 6, 0.2f).transform;
             m._peoplePosition = spots;
         }
 
         // Boss and out-attack entry points, beyond the horizon.
-        rocketPlace._bossSpawnPosition = new[] { OnPlanet("BossSpawn", planet.transform, 75, 0, 0.2f).transform };
+        rocketPlace._bossSpawnPosition = new[] { OnPlanet("BossSpawn", planet.transform, 75, bossPhi, 0.2f).transform };
         GameObject outAttack = Root("OutAttackManager");
         outAttack.AddComponent<OutAttackManager>()._spawnPosition = new[] {
-            OnPlanet("OutAttackSpawn1", planet.transform, 70, 250, 0.2f).transform,
-            OnPlanet("OutAttackSpawn2", planet.transform, 70, 290, 0.2f).transform };
+            OnPlanet("OutAttackSpawn1", planet.transform, 70, outPhi - 10, 0.2f).transform,
+            OnPlanet("OutAttackSpawn2", planet.transform, 70, outPhi + 10, 0.2f).transform };
 
         // Managers.
         GameManager gm = Root("GameManager").AddComponent<GameManager>();
@@ -212,7 +228,7 @@ public static partial class BattleScenes
     }
 
     // Game01's TutorialManager: the blind and hint prefabs, the hint anchors (objects with floating
-    // text: the first mud hut and three spots by the landing zone), the item spawn point.
+    // text: a spot over the first mud hut and three spots by the landing zone), the item spawn point.
     static void Tutorial(GameObject planet, GameObject hut, PinchZoom pinch, UIPanel hudPanel)
     {
         TutorialManager tm = Root("TutorialManager").AddComponent<TutorialManager>();
@@ -221,7 +237,13 @@ public static partial class BattleScenes
         tm.tutorialUI09 = Resources.Load(TutorialHintPath + "09") as GameObject;
         tm.tutorialUI10 = Resources.Load(TutorialHintPath + "10") as GameObject;
         tm.tutorialUI11 = Resources.Load(TutorialHintPath + "11") as GameObject;
-        tm._tutorial05 = hut.transform;
+        // The mud-hut hint hangs on a marker above the hut, which outlives the hut if units break it first.
+        GameObject t05 = new GameObject("TutorialSpot05");
+        t05.transform.parent = planet.transform;
+        t05.transform.position = hut.transform.position + hut.transform.up * 2.5f;
+        t05.transform.rotation = hut.transform.rotation;
+        FloatingText(t05);
+        tm._tutorial05 = t05.transform;
         GameObject t09 = OnPlanet("TutorialSpot09", planet.transform, 12, 200);
         GameObject t10 = OnPlanet("TutorialSpot10", planet.transform, 12, 240);
         GameObject t11 = OnPlanet("TutorialSpot11", planet.transform, 12, 300);

@@ -193,6 +193,8 @@ public static class Engine
         fixedAccumulator = 0;
         Time.Reset();
         Input.Reset();
+        AndroidInAppPurchaseManager.Reset();
+        UnityEngine.Advertisements.Advertisement.Reset();
     }
 
     // ---- components in the scene ----

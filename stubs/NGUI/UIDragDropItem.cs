@@ -30,7 +30,8 @@ public class UIDragDropItem : MonoBehaviour
             dragged.OnClone(gameObject);
         }
         dragged.OnDragDropStart();
-        dragged.OnDragDropRelease(surface != null && surface.activeInHierarchy ? surface : null);
+        // NGUI finds the surface by a ray cast, which passes over inactive objects and disabled colliders.
+        dragged.OnDragDropRelease(surface != null && surface.activeInHierarchy && NGUIHost.ColliderEnabled(surface) ? surface : null);
         return true;
     }
 }

@@ -22,6 +22,13 @@ namespace UnityEngine.Advertisements
 
         private static bool _initialized;
 
+        // A fresh process (Engine.Reset).
+        internal static void Reset()
+        {
+            TestResult = ShowResult.Finished;
+            _initialized = false;
+        }
+
         public static void Initialize(string gameId, bool testMode)
         {
             _initialized = true;

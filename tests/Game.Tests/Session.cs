@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,7 +18,7 @@ public class Session : IDisposable
     {
         Directory.CreateDirectory(Folder);
         Application.systemLanguage = language;
-        HostRun.Start(PrefsPath);
+        Restart();
     }
 
     // Runs the command lines and returns what the program printed; fails on a game exception.
@@ -29,9 +31,17 @@ public class Session : IDisposable
         return output.ToString();
     }
 
-    // Quits and starts the program again on the same saved progress.
+    // Quits and starts the program again on the same saved progress, as a new process: the
+    // game's static fields (all default-initialised) start from their defaults again.
     public void Restart()
     {
+        Type[] types = typeof(VerifyManager).Assembly.GetTypes();
+        var closed = types.Where(t => !t.IsGenericTypeDefinition && t.BaseType != null && t.BaseType.IsGenericType
+            && t.BaseType.GetGenericTypeDefinition() == typeof(SingletonDontDestroy<>)).Select(t => t.BaseType);
+        foreach (Type t in types.Where(t => !t.IsGenericTypeDefinition).Concat(closed))
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsLiteral && !f.IsInitOnly && !f.Name.Contains("<"))
+                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
         HostRun.Start(PrefsPath);
     }
 

@@ -19,7 +19,7 @@ public static class AndroidInAppPurchaseManager
     public static event System.Action<BillingResult> ActionProductPurchased;
     public static event System.Action<BillingResult> ActionProductConsumed;
 
-    private static readonly AN_InAppClient _client = new AN_InAppClient();
+    private static AN_InAppClient _client = new AN_InAppClient();
     private static readonly Queue<System.Action> _pending = new Queue<System.Action>();
     private static BillingAnswerDispatcher _dispatcher;
 
@@ -47,6 +47,16 @@ public static class AndroidInAppPurchaseManager
             _dispatcher = go.AddComponent<BillingAnswerDispatcher>();
         }
         _pending.Enqueue(answer);
+    }
+
+    // A fresh process (Engine.Reset): no listeners, no products, unpaid answers.
+    internal static void Reset()
+    {
+        TestAnswerPaid = false;
+        ActionBillingSetupFinished = ActionRetrieveProducsFinished = ActionProductPurchased = ActionProductConsumed = null;
+        _client = new AN_InAppClient();
+        _pending.Clear();
+        _dispatcher = null;
     }
 
     internal static void DeliverPending()
