@@ -57,6 +57,7 @@ public static class LobbyPrefabs
         CharacterBatchItem item = go.AddComponent<CharacterBatchItem>();
         item._characterkind = kind;
         item._useLabel = Get<UILabel>(go, "UseLabel");
+        item._useLabel.text = Language.Instance.StringLocal(40); // the "in use" mark a drop shows
         Off(go, "UseLabel");
         item._nameLabel = Get<UILabel>(go, "NameLabel");
         item._backSprite = Get<UISprite>(go, "BackSprite");

@@ -214,6 +214,7 @@ public class CommonCharacterChooseManager : MonoBehaviour {
 		if (kind < 5) {
 			UIManager.Instance.InstantRocketItem (item);
 			UIManager.Instance._rocketInfo._kind = "Choose";
+			UIManager.Instance._rocketInfo._storage = _storage;
 			_characterTexture.gameObject.SetActive (false);
 			for (int i = 0; i < _tweenChoose.Length; i++) {
 				_tweenChoose [i].PlayReverse ();
@@ -252,11 +253,10 @@ public class CommonCharacterChooseManager : MonoBehaviour {
 		// handlers would fire.
 		_confirmButton.onClick.Clear ();
 		if (kind < 5) {
-			// The item name here is looked up with item, not item + 1 as in the draw display.
-			_confirmLabel.text = string.Format(Language.Instance.StringLocal (22), Language.Instance.RocketItemName(item));
+			_confirmLabel.text = string.Format(Language.Instance.StringLocal (22), Language.Instance.RocketItemName(item + 1));
 			VerifyManager.Instance._itemStorage.Remove (_storage);
 		} else {
-			_confirmLabel.text = string.Format (Language.Instance.StringLocal (22), TBL.DataTable.Characters.map [rand].CommonSell);
+			_confirmLabel.text = string.Format (Language.Instance.StringLocal (22), TBL.DataTable.Characters.map [rand + 1].CommonSell);
 			VerifyManager.Instance._commonStorage.Remove (_storage);
 		}
 		_confirmButton.onClick.Add (new EventDelegate (SellConfirmButton));
@@ -274,9 +274,9 @@ public class CommonCharacterChooseManager : MonoBehaviour {
 		if (kind < 5) {
 			// Coins are credited only on confirm, from the data table entry for the drawn item or
 			// character.
-			VerifyManager.Instance._coin += TBL.DataTable.RocketItem.map [item].ItemSell;
+			VerifyManager.Instance._coin += TBL.DataTable.RocketItem.map [item + 1].ItemSell;
 		} else {
-			VerifyManager.Instance._coin += TBL.DataTable.Characters.map [rand].CommonSell;
+			VerifyManager.Instance._coin += TBL.DataTable.Characters.map [rand + 1].CommonSell;
 		}
 		PlayerPrefs.SetInt ("Coin", VerifyManager.Instance._coin);
 		transform.FindChild ("CenterAnchor/ConfirmPanel").gameObject.SetActive (false);

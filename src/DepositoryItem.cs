@@ -31,24 +31,22 @@ public class DepositoryItem : MonoBehaviour {
 			_depositoryManager._classLabel.text = Language.Instance.StringLocal (92);
 			_depositoryManager._classLabel.gradientTop =  new Color(1f, 1f, 1f);
 			_depositoryManager._classLabel.gradientBottom = new Color(0f, 1f, 1f);
-			// The key uses _storageId + 1, e.g. _storageId 0 gives "ItemStorageID1", while the
-			// draw screen hands out keys starting at index 0.
-			_depositoryManager._storageKey = "ItemStorageID" + (_storageId + 1);
+			_depositoryManager._storageKey = _saveName;
 		} else if (_kindState == "Common") {
 			_depositoryManager._classLabel.text = Language.Instance.StringLocal (68);
 			_depositoryManager._classLabel.gradientTop =  new Color(1f, 1f, 1f);
 			_depositoryManager._classLabel.gradientBottom = new Color(0f, 1f, 1f);
-			_depositoryManager._storageKey = "CommonStorageID" + (_storageId + 1);
+			_depositoryManager._storageKey = _saveName;
 		} else if (_kindState == "Rare") {
 			_depositoryManager._classLabel.text = Language.Instance.StringLocal (69);
 			_depositoryManager._classLabel.gradientTop =  new Color(1f, 1f, 1f);
 			_depositoryManager._classLabel.gradientBottom = new Color(1f, 0.7f, 0f);
-			_depositoryManager._storageKey = "RareStorageID" + (_storageId + 1);
+			_depositoryManager._storageKey = _saveName;
 		}  else if (_kindState == "Legend") {
 			_depositoryManager._classLabel.text = Language.Instance.StringLocal (70);
 			_depositoryManager._classLabel.gradientTop =  new Color(1f, 1f, 0f);
 			_depositoryManager._classLabel.gradientBottom = new Color(1f, 0f, 0f);
-			_depositoryManager._storageKey = "LegendStorageID" + (_storageId + 1);
+			_depositoryManager._storageKey = _saveName;
 		} 
 		// Shows this slot's selection highlight; nothing shown here hides it on other slots.
 		transform.FindChild ("Sprite").gameObject.SetActive (true);

@@ -403,10 +403,11 @@ public class DepositoryManager : MonoBehaviour
             
             UIManager.Instance.InstantUsePowerUp();
 
-            // Here PowerUpManager is told it was opened from the depository, and which saved key
-            // the card has, before the card view is shown.
+            // Here PowerUpManager is told it was opened from the depository, and which entry and
+            // saved key the card has, before the card view is shown.
             _powerUpManager._instantPowerUpCheck = true;
             UIManager.Instance._instantKind = "Depository";
+            _powerUpManager._storage = _storage;
             _powerUpManager._storageKey = _storageKey;
 
             if (_kindState == "Common")

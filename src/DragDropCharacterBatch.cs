@@ -32,18 +32,21 @@ public class DragDropCharacterBatch : UIDragDropItem
                         // picks the list, so _characterKind and _inId must be updated together
                         // whenever a slot is filled.
                         CharacterBatchManager.Instance._commonCharacter[templet._inId]._useCheck = false;
+                        VerifyManager.Instance._commonCharacter[templet._inId].use = false;
                         CharacterBatchManager.Instance._commonCharacter[templet._inId]._useLabel.gameObject.SetActive(false);
                         CharacterBatchManager.Instance._commonCharacter[templet._inId].GetComponent<DragDropCharacterBatch>().enabled = true;
                     }
                     else if (templet._characterKind == CharacterKind.Rare)
                     {
                         CharacterBatchManager.Instance._rareCharacter[templet._inId]._useCheck = false;
+                        VerifyManager.Instance._rareCharacter[templet._inId].use = false;
                         CharacterBatchManager.Instance._rareCharacter[templet._inId]._useLabel.gameObject.SetActive(false);
                         CharacterBatchManager.Instance._rareCharacter[templet._inId].GetComponent<DragDropCharacterBatch>().enabled = true;
                     }
                     else if (templet._characterKind == CharacterKind.Legend)
                     {
                         CharacterBatchManager.Instance._legendCharacter[templet._inId]._useCheck = false;
+                        VerifyManager.Instance._legendCharacter[templet._inId].use = false;
                         CharacterBatchManager.Instance._legendCharacter[templet._inId]._useLabel.gameObject.SetActive(false);
                         CharacterBatchManager.Instance._legendCharacter[templet._inId].GetComponent<DragDropCharacterBatch>().enabled = true;
                     }

@@ -431,7 +431,7 @@ public class PlanetManager : MonoBehaviour
 
     /// <summary>
     /// Maps progress to a planet, 10 stages per planet. For example 1 to 10 gives 0, 11 to 20 gives
-    /// 1, 81 to 90 gives 8. Values of 0 or less give 0, and values over 90 fall through to 0.
+    /// 1, 81 to 90 gives 8. Values of 0 or less give 0, and values over 90 (all cleared) give 8.
     /// </summary>
     private int CurrentPlanet()
     {
@@ -471,7 +471,7 @@ public class PlanetManager : MonoBehaviour
         {
             planetID = 7;
         }
-        else if (stageID > 80 && stageID <= 90)
+        else if (stageID > 80)
         {
             planetID = 8;
         }

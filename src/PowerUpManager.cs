@@ -273,7 +273,7 @@ public class PowerUpManager : MonoBehaviour {
 
 			if (SingletonDontDestroy<VerifyManager>.Instance._currentPlanet >= 4 && SingletonDontDestroy<VerifyManager>.Instance._commonCharacter [2].level == 0) {
 				_commonObject [2] = NGUITools.AddChild (_commonPowerGrid.gameObject, _powerUpItem);
-				_commonObject [2].name = "PowerUpItem" + 1.ToString ();
+				_commonObject [2].name = "PowerUpItem" + 2.ToString ();
 				_commonPowerUp [2] = _commonObject [2].GetComponent<PowerUpItem> ();
 				_commonPowerUp [2]._backSprite.spriteName = "ItemButtonSkyBlue";
 				_commonPowerUp [2]._characterTexture.mainTexture = CharacterTexture.Instance._commonCharacters [2];
@@ -290,7 +290,7 @@ public class PowerUpManager : MonoBehaviour {
 
 			if (SingletonDontDestroy<VerifyManager>.Instance._currentPlanet >= 6 && SingletonDontDestroy<VerifyManager>.Instance._commonCharacter [3].level == 0) {
 				_commonObject [3] = NGUITools.AddChild (_commonPowerGrid.gameObject, _powerUpItem);
-				_commonObject [3].name = "PowerUpItem" + 1.ToString ();
+				_commonObject [3].name = "PowerUpItem" + 3.ToString ();
 				_commonPowerUp [3] = _commonObject [3].GetComponent<PowerUpItem> ();
 				_commonPowerUp [3]._backSprite.spriteName = "ItemButtonSkyBlue";
 				_commonPowerUp [3]._characterTexture.mainTexture = CharacterTexture.Instance._commonCharacters [3];
@@ -307,7 +307,7 @@ public class PowerUpManager : MonoBehaviour {
 
 			if (SingletonDontDestroy<VerifyManager>.Instance._currentPlanet >= 8 && SingletonDontDestroy<VerifyManager>.Instance._commonCharacter [4].level == 0) {
 				_commonObject [4] = NGUITools.AddChild (_commonPowerGrid.gameObject, _powerUpItem);
-				_commonObject [4].name = "PowerUpItem" + 1.ToString ();
+				_commonObject [4].name = "PowerUpItem" + 4.ToString ();
 				_commonPowerUp [4] = _commonObject [4].GetComponent<PowerUpItem> ();
 				_commonPowerUp [4]._backSprite.spriteName = "ItemButtonSkyBlue";
 				_commonPowerUp [4]._characterTexture.mainTexture = CharacterTexture.Instance._commonCharacters [4];
@@ -652,10 +652,10 @@ public class PowerUpManager : MonoBehaviour {
 
 		if (_characterKind == "Common") {
 
-			// When the card came from the depository, its entry is removed by the depository's
-			// index as well as by _storage further down.
+			// When the card came from the depository, the depository's selected entry is removed
+			// here; _storage, removed further down, is that same entry.
 			if (UIManager.Instance._instantKind == "Depository") {
-				SingletonDontDestroy<VerifyManager>.Instance._commonStorage.RemoveAt (_depositoryManager._storageId);
+				SingletonDontDestroy<VerifyManager>.Instance._commonStorage.Remove (_depositoryManager._storage);
 			}
 
 			// Unlock path: a row is created because level-0 characters have none. The new row's
@@ -700,7 +700,7 @@ public class PowerUpManager : MonoBehaviour {
 		} else if (_characterKind == "Rare") {
 
 			if (UIManager.Instance._instantKind == "Depository") {
-				SingletonDontDestroy<VerifyManager>.Instance._rareStorage.RemoveAt (_depositoryManager._storageId);
+				SingletonDontDestroy<VerifyManager>.Instance._rareStorage.Remove (_depositoryManager._storage);
 			}
 
 			if (SingletonDontDestroy<VerifyManager>.Instance._rareCharacter [_characterId].level == 0) {
@@ -738,7 +738,7 @@ public class PowerUpManager : MonoBehaviour {
 		} else if (_characterKind == "Legend") {
 
 			if (UIManager.Instance._instantKind == "Depository") {
-				SingletonDontDestroy<VerifyManager>.Instance._legendStorage.RemoveAt (_depositoryManager._storageId);
+				SingletonDontDestroy<VerifyManager>.Instance._legendStorage.Remove (_depositoryManager._storage);
 			}
 
 			if (SingletonDontDestroy<VerifyManager>.Instance._legendCharacter [_characterId].level == 0) {

@@ -255,12 +255,10 @@ public class RareCharacterChooseManager : MonoBehaviour
 		transform.FindChild ("CenterAnchor/ConfirmPanel").gameObject.SetActive (true);
 
 		if (randKind > 2) {
-			// The sell price is looked up by rand, so the Characters map must hold keys 0..9 for
-			// rare and 0..3 for legend.
-			_confirmLabel.text = string.Format (Language.Instance.StringLocal (22), TBL.DataTable.Characters.map [rand].RareSell);
+			_confirmLabel.text = string.Format (Language.Instance.StringLocal (22), TBL.DataTable.Characters.map [rand + 1].RareSell);
 		}
 		else {
-			_confirmLabel.text = string.Format (Language.Instance.StringLocal (22), TBL.DataTable.Characters.map [rand].LegendSell);
+			_confirmLabel.text = string.Format (Language.Instance.StringLocal (22), TBL.DataTable.Characters.map [rand + 1].LegendSell);
 		}
 		transform.FindChild ("TopAnchor/Panel").gameObject.SetActive (false);
 		transform.FindChild ("BottomAnchor/Panel").gameObject.SetActive (false);
@@ -288,9 +286,9 @@ public class RareCharacterChooseManager : MonoBehaviour
 	public void SellConfirmButton ()
 	{
 		if(randKind > 2) {
-			VerifyManager.Instance._coin += TBL.DataTable.Characters.map [rand].RareSell;
+			VerifyManager.Instance._coin += TBL.DataTable.Characters.map [rand + 1].RareSell;
 		} else {
-			VerifyManager.Instance._coin += TBL.DataTable.Characters.map [rand].LegendSell;
+			VerifyManager.Instance._coin += TBL.DataTable.Characters.map [rand + 1].LegendSell;
 		}
 		PlayerPrefs.SetInt ("Coin", VerifyManager.Instance._coin);
 		transform.FindChild ("CenterAnchor/ConfirmPanel").gameObject.SetActive (false);

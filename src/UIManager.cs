@@ -153,8 +153,9 @@ public class UIManager : MonoBehaviour
         StartCoroutine(UnlockPanel());
         NameChange();
 
-        // Both gem buttons stay greyed out and unclickable unless the _reset flag is set.
-        if(VerifyManager.Instance._reset == false)
+        // Both gem buttons stay greyed out and unclickable until the store has loaded its products
+        // (GoogleBillingManager.UpdateStoreData opens them; it runs once per app run).
+        if(GoogleBillingManager.isInited == false)
         {
             GemCollider(false);
         }

@@ -1,6 +1,6 @@
 // Stand-ins for UnityEngine.Application, RuntimePlatform and SystemLanguage: the platform and
-// system language are set by the host; OpenURL prints the address; Quit sends OnApplicationQuit
-// and asks the host to stop (Engine.QuitRequested).
+// system language are set by the host; OpenURL prints the address; Quit asks the host to stop
+// (Engine.QuitRequested) and sends OnApplicationQuit once the current frame is over.
 using System;
 
 namespace UnityEngine;
@@ -20,6 +20,6 @@ public static class Application
     {
         if (Engine.QuitRequested) return;
         Engine.QuitRequested = true;
-        Engine.SendAll("OnApplicationQuit");
+        Engine.Quit();
     }
 }

@@ -22,6 +22,7 @@ public static class Engine
 
     internal static int buildDepth, prefabDepth;
     static bool inFrame, anyDestroyed;
+    static bool quitPending;   // Application.Quit during a frame: the app quits once the frame is over, as Unity does
     static string pendingScene;
     static double fixedAccumulator;
 
@@ -126,6 +127,7 @@ public static class Engine
             ProcessDestroys();
         }
         finally { inFrame = false; }
+        if (quitPending) { quitPending = false; SendAll("OnApplicationQuit"); return; }
         if (pendingScene != null)
         {
             string next = pendingScene;
@@ -186,7 +188,7 @@ public static class Engine
         resources.Clear();
         Exceptions.Clear();
         buildDepth = prefabDepth = 0;
-        inFrame = anyDestroyed = false;
+        inFrame = anyDestroyed = quitPending = false;
         pendingScene = null;
         CurrentScene = null;
         QuitRequested = false;
@@ -388,6 +390,12 @@ public static class Engine
     {
         Exceptions.Add(e);
         Console.Error.WriteLine("Exception: " + e);
+    }
+
+    internal static void Quit()
+    {
+        if (inFrame) quitPending = true;
+        else SendAll("OnApplicationQuit");
     }
 
     internal static void SendAll(string message)

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace TBL.DataTable
 {
     /// <summary>
-    /// Player units, key = id + 1 (row 0 repeats row 1 for the callers that read map[rand]): walk
-    /// speed, deploy point cost (Coast), deploy cooldown in seconds (Time) and sell price per rarity.
+    /// Player units, key = id + 1: walk speed, deploy point cost (Coast), deploy cooldown in seconds
+    /// (Time) and sell price per rarity.
     /// </summary>
     public class Characters
     {

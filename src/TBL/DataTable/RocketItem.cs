@@ -4,7 +4,7 @@ namespace TBL.DataTable
 {
     /// <summary>
     /// Drawable rocket items, key = item id + 1 (1 Rocket, 2 Attack, 3 Healing, 4 Addiction, 5 Point,
-    /// 6 PointSpeed; row 0 repeats row 1): sell price and the in-battle effect duration in seconds.
+    /// 6 PointSpeed): sell price and the in-battle effect duration in seconds.
     /// </summary>
     public class RocketItem
     {
