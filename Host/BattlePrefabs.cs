@@ -66,7 +66,7 @@ public static partial class BattleScenes
         P("Game/GameTexture", GameTextureHolder);
         P("Game/MudHut_Break", () => new GameObject("MudHut_Break"));
         P("Game/ZombieHQ_Break", () => new GameObject("ZombieHQ_Break"));
-        P("UI/HUDText", () => { GameObject g = new GameObject("HUDText"); g.AddComponent<HUDText>(); return g; });
+        P("UI/HUDText", () => HudText("HUDText"));
         P("UI/ActionButtonItem", () => ActionButton("ActionButtonItem", false));
         P("UI/ItemActionButton", () => ActionButton("ItemActionButton", true));
         P("UI/LeftLevelUpButton", LevelUpButton);
@@ -77,10 +77,16 @@ public static partial class BattleScenes
         P(TutorialHintPath + "09", () => TutorialHint("TutorialUI09", "HillingTutorial"));
         P(TutorialHintPath + "10", () => TutorialHint("TutorialUI10", "InfectionTutorial"));
         P(TutorialHintPath + "11", () => TutorialHint("TutorialUI11", "MissileAttackTutorial"));
+        foreach (string k in new[] { "05", "09", "10", "11" })
+        {
+            string id = k;
+            P(TutorialHudPath + id, () => HudText("HUDTextTutorial" + id));
+        }
     }
 
     const string TutorialBlindPath = "Game/Tutorial/TutorialBlind";
     const string TutorialHintPath = "Game/Tutorial/TutorialUI";
+    const string TutorialHudPath = "Game/Tutorial/HUDText";
 
     static void P(string path, Func<GameObject> build) { Engine.RegisterPrefab(path, build); }
 
@@ -108,24 +114,31 @@ public static partial class BattleScenes
         return (Component)m.Invoke(go, null);
     }
 
+    static FieldInfo Field(object target, string field) =>
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+
+    static bool Has(object target, string field) { return Field(target, field) != null; }
+
     // Sets an inspector field by name if the component's class has it (subclass-only fields).
     static void Set(object target, string field, object value)
     {
-        FieldInfo f = target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        FieldInfo f = Field(target, field);
         if (f == null) return;
         if (value is GameObject go && f.FieldType == typeof(Transform)) value = go.transform;
         if (value is Transform tr && f.FieldType == typeof(GameObject)) value = tr.gameObject;
         f.SetValue(target, value);
     }
 
-    static GameObject HudTextPrefab() { return Resources.Load("UI/HUDText") as GameObject; }
-
-    static void FloatingText(GameObject go)
+    // Floating text (ColliderDisplayDamage) over go; the HUD element comes from UI/HUDText unless a
+    // tutorial anchor names its own (so the hint hung on it has a path of its own under HUDRoot).
+    static void FloatingText(GameObject go, string hudPrefab = "UI/HUDText")
     {
         ColliderDisplayDamage cdd = go.AddComponent<ColliderDisplayDamage>();
-        cdd.prefab = HudTextPrefab();
+        cdd.prefab = Resources.Load(hudPrefab) as GameObject;
         cdd.target = go.transform;
     }
+
+    static GameObject HudText(string name) { GameObject g = new GameObject(name); g.AddComponent<HUDText>(); return g; }
 
     // ---------------------------------------------------------------- actors
 
@@ -158,11 +171,12 @@ public static partial class BattleScenes
         Set(ai, "_hp", hp);
         Set(ai, "_object", renderer);
         Set(ai, "_attackPoint", attackPoint.transform);
-        // Subclass attack points: muzzle/eye effects at the attack point, thunder strikes at range.
+        // Subclass fields: muzzle/eye effects by the attack point, thunder strikes (fired from
+        // _fxPosition) at attack range, BossAI09's three muzzles, BossAI06's burst size.
         Set(ai, "_fxobj", attackPoint.transform);
-        Set(ai, "_eyeFire", Child(go, "EyeFire", new Vector3(0, 1.6f * scale, 0.3f)));
-        Set(ai, "_fxPosition", Child(go, "FxPosition", new Vector3(0, scale, (boss ? BossRange : UnitRange) - 0.5f)));
-        Set(ai, "_attackPositionz", new[] {
+        if (Has(ai, "_eyeFire")) Set(ai, "_eyeFire", Child(go, "EyeFire", new Vector3(0, 1.6f * scale, 0.3f)));
+        if (Has(ai, "_fxPosition")) Set(ai, "_fxPosition", Child(go, "FxPosition", new Vector3(0, scale, UnitRange - 0.5f)));
+        if (Has(ai, "_attackPositionz")) Set(ai, "_attackPositionz", new[] {
             Child(go, "AttackPosition1", new Vector3(-0.8f, scale, 0.9f)).transform,
             Child(go, "AttackPosition2", new Vector3(0, scale, 1.0f)).transform,
             Child(go, "AttackPosition3", new Vector3(0.8f, scale, 0.9f)).transform });
@@ -207,7 +221,6 @@ public static partial class BattleScenes
         r.AddComponent<ApproachId>();
         r.AddComponent<Energy>();
         BoxCollider c = r.AddComponent<BoxCollider>();
-        c.isTrigger = true;
         c.center = new Vector3(0, 2, 0);
         c.size = new Vector3(2, 4, 2);
         return go;
@@ -298,8 +311,19 @@ public static partial class BattleScenes
         s.isTrigger = true;
         s.radius = 4f;
         zone.AddComponent<ParticleSystem>();
-        if (tag == "Healing") zone.AddComponent<Healing>()._rootObject = go;
-        else zone.AddComponent<Infection>()._rootObject = go;
+        // _duration 5 for the tutorial's zones, which set no duration (SpawnPosition sets the table's).
+        if (tag == "Healing")
+        {
+            Healing h = zone.AddComponent<Healing>();
+            h._rootObject = go;
+            h._duration = 5f;
+        }
+        else
+        {
+            Infection f = zone.AddComponent<Infection>();
+            f._rootObject = go;
+            f._duration = 5f;
+        }
         return go;
     }
 

@@ -3,8 +3,17 @@
 // camera, the managers and the HUD root with UISetting + ButtonSetting. Stage NN has UISetting._stage
 // = NN-1. Objects are created in the order their Awake must run (RocketPlace before UISetting).
 //
-// Paths a driver uses (see also README): landing zone "Planet/LandingZone"; HUD buttons under
-// "GameUI" (e.g. GameUI/BottomLeftAnchor/ButtonPanel/LeftScroll View/Grid/UnitActionButton0).
+// Paths for a driver: tap "Planet/LandingZone" to land; a place for an item: tap any object on the
+// visible side of the planet (e.g. "Planet/UnitSpawn", "Planet/ZombieHQs/ZombieHQ1"). HUD buttons
+// (made by UISetting/ButtonSetting under "GameUI"): unit buttons
+// "GameUI/BottomLeftAnchor/ButtonPanel/LeftScroll View/Grid/UnitActionButton0..4" (second row under
+// "LeftScroll View2", swapped by "GameUI/BottomLeftAnchor/ButtonPanel/ChangeButton"), items
+// "GameUI/BottomRightAnchor/ButtonPanel/RightScroll View/Grid/ItemActionButton1..3" (heal, cure,
+// missile), point level "GameUI/BottomRightAnchor/Panel/LeftLevelUpButton", camera
+// "GameUI/TopRightAnchor/Panel/PlaceButton", pause "GameUI/TopLeftAnchor/Panel/PauseSprite" (then
+// "GameUI/TopAnchor/Panel/GamePauseLabel/ContinueButton" or ".../GotoLobbyButton"), victory
+// "GameUI/TopAnchor/Panel/GameVictory/Button". Game01's tutorial: "GameUI/TutorialBlind(Clone)/
+// TutorialNN/Sprite" and the hints "HUDRoot/HUDTextTutorialNN(Clone)/TutorialUINN(Clone)".
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -53,6 +62,8 @@ public static partial class BattleScenes
 
     // Azimuths of the HQs, huts, boss entry and out-attack entry: HQs and huts alternate, then the two
     // entries, evenly around the planet, so no structure stands on another's road to the landing zone.
+    // The first HQ is at +x: the AIs compare distances in x and y only (Vector2.Distance), which
+    // reads true for things apart in x seen from the camera above.
     static void Azimuths(int hqs, int huts, out float[] hq, out float[] hut, out float boss, out float outAttack)
     {
         int slots = hqs + huts + 2, k = 0;
@@ -155,12 +166,10 @@ public static partial class BattleScenes
 
         // Mud huts (tag MudHut) between the HQs, with one native position per native of the stage.
         GameObject hutRoot = Child(planet, "MudHuts");
-        GameObject firstHut = null;
         for (int j = 0; j < hutCount; j++)
         {
             float phi = hutPhi[j];
             GameObject hut = OnPlanet($"MudHut{j + 1}", hutRoot.transform, 30, phi);
-            if (firstHut == null) firstHut = hut;
             hut.tag = "MudHut";
             BoxCollider c = hut.AddComponent<BoxCollider>();
             c.center = new Vector3(0, 1, 0);
@@ -224,12 +233,12 @@ public static partial class BattleScenes
         spawn.touchInputMask = 1 << GroundLayer;
         spawn._hand = hand;
 
-        if (stage == 1) Tutorial(planet, firstHut, pinch, hudPanel);
+        if (stage == 1) Tutorial(planet, hutPhi[0], pinch, hudPanel);
     }
 
     // Game01's TutorialManager: the blind and hint prefabs, the hint anchors (objects with floating
     // text: a spot over the first mud hut and three spots by the landing zone), the item spawn point.
-    static void Tutorial(GameObject planet, GameObject hut, PinchZoom pinch, UIPanel hudPanel)
+    static void Tutorial(GameObject planet, float hutPhi, PinchZoom pinch, UIPanel hudPanel)
     {
         TutorialManager tm = Root("TutorialManager").AddComponent<TutorialManager>();
         tm._blindTutor = Resources.Load(TutorialBlindPath) as GameObject;
@@ -238,16 +247,15 @@ public static partial class BattleScenes
         tm.tutorialUI10 = Resources.Load(TutorialHintPath + "10") as GameObject;
         tm.tutorialUI11 = Resources.Load(TutorialHintPath + "11") as GameObject;
         // The mud-hut hint hangs on a marker above the hut, which outlives the hut if units break it first.
-        GameObject t05 = new GameObject("TutorialSpot05");
-        t05.transform.parent = planet.transform;
-        t05.transform.position = hut.transform.position + hut.transform.up * 2.5f;
-        t05.transform.rotation = hut.transform.rotation;
-        FloatingText(t05);
+        GameObject t05 = OnPlanet("TutorialSpot05", planet.transform, 30, hutPhi, 2.5f);
+        FloatingText(t05, TutorialHudPath + "05");
         tm._tutorial05 = t05.transform;
         GameObject t09 = OnPlanet("TutorialSpot09", planet.transform, 12, 200);
         GameObject t10 = OnPlanet("TutorialSpot10", planet.transform, 12, 240);
         GameObject t11 = OnPlanet("TutorialSpot11", planet.transform, 12, 300);
-        foreach (GameObject t in new[] { t09, t10, t11 }) FloatingText(t);
+        FloatingText(t09, TutorialHudPath + "09");
+        FloatingText(t10, TutorialHudPath + "10");
+        FloatingText(t11, TutorialHudPath + "11");
         tm._tutorial09 = t09.transform;
         tm._tutorial10 = t10.transform;
         tm._tutorial11 = t11.transform;
