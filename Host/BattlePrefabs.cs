@@ -60,7 +60,8 @@ public static partial class BattleScenes
         foreach (string a in new[] { "TopLeftAnchor", "TopAnchor", "TopRightAnchor", "BottomLeftAnchor", "BottomRightAnchor" })
         {
             string name = a;
-            P("Game/" + name, () => new GameObject(name));
+            // The wave alarm (UISetting._exclamation) starts hidden: only the wave coroutines show it.
+            P("Game/" + name, () => { GameObject g = new GameObject(name); if (name == "TopAnchor") Child(Child(g, "Panel"), "ExclamationSprite").SetActive(false); return g; });
         }
         P("Game/StartUI", () => { GameObject g = new GameObject("StartUI"); Child(g, "PlaceHelp").AddComponent<UILabel>(); return g; });
         P("Game/GameTexture", GameTextureHolder);
@@ -140,6 +141,15 @@ public static partial class BattleScenes
 
     static GameObject HudText(string name) { GameObject g = new GameObject(name); g.AddComponent<HUDText>(); return g; }
 
+    // Health and infection bars (Energy) over go, with the bar textures its inspector holds.
+    static void Bars(GameObject go)
+    {
+        Energy e = go.AddComponent<Energy>();
+        e.Bar_bg = new Texture2D(84, 9) { name = "Bar_bg" };
+        e.Bar_hp = new Texture2D(80, 5) { name = "Bar_hp" };
+        e.Bar_infection = new Texture2D(80, 5) { name = "Bar_infection" };
+    }
+
     // ---------------------------------------------------------------- actors
 
     // One builder for the 24 units, 40 zombies, 10 bosses and the native: the AI class comes from the
@@ -160,7 +170,7 @@ public static partial class BattleScenes
         hp._level = 1;
         go.AddComponent<Animation>();
         go.AddComponent<ApproachId>();
-        go.AddComponent<Energy>();
+        Bars(go);
         FloatingText(go);
         GameObject mesh = Child(go, "Body", new Vector3(0, scale, 0));
         MeshRenderer renderer = mesh.AddComponent<MeshRenderer>();
@@ -211,7 +221,8 @@ public static partial class BattleScenes
     }
 
     // Rocket/Rocket: the landing base; its child "Rocket" holds HP (SpawnPosition sets it) and is the
-    // target zombies go for once no unit is left (tag Player, ApproachId; Energy as on every Player).
+    // target zombies go for once no unit is left (tag Player, ApproachId; Energy as on every Player);
+    // RocketAI takes the zombies' hits on that HP and ends the battle in defeat at 0.
     static GameObject Rocket()
     {
         GameObject go = new GameObject("Rocket");
@@ -219,10 +230,12 @@ public static partial class BattleScenes
         r.tag = "Player";
         r.AddComponent<HP>();
         r.AddComponent<ApproachId>();
-        r.AddComponent<Energy>();
+        Bars(r);
+        r.AddComponent<RocketAI>();
         BoxCollider c = r.AddComponent<BoxCollider>();
         c.center = new Vector3(0, 2, 0);
         c.size = new Vector3(2, 4, 2);
+        c.isTrigger = true;   // natives run into it: PeopleAI counts them as saved
         return go;
     }
 

@@ -88,7 +88,8 @@ public static partial class BattleScenes
     static void Build(int stage)
     {
         // Camera rig: CameraRoot (ButtonSetting._camRoot) holds the main camera 55 above the planet
-        // centre, looking down at the landing zone, with PinchZoom orbiting the planet.
+        // centre, looking down at the landing zone, with PinchZoom orbiting it about the planet (its
+        // _earth is this pivot, which ButtonSetting eases back and the tutorial turns).
         GameObject camRoot = Root("CameraRoot");
         GameObject camGo = Child(camRoot, "Main Camera", new Vector3(0, 55, 0));
         camGo.tag = "MainCamera";
@@ -97,14 +98,14 @@ public static partial class BattleScenes
         GameObject collisionGrp = Child(camGo, "Collision_grp");
         collisionGrp.SetActive(false);
         PinchZoom pinch = camGo.AddComponent<PinchZoom>();
+        Set(pinch, "_earth", camRoot);
 
-        // The planet (SpawnPosition.geoSphere, PinchZoom._earth): everything on the ground is its child.
+        // The planet (SpawnPosition.geoSphere): everything on the ground is its child.
         GameObject planet = Root("Planet");
         planet.tag = "Planet";
         planet.layer = GroundLayer;
         planet.AddComponent<GravityAttractor>();
         planet.AddComponent<SphereCollider>().radius = PlanetRadius;
-        Set(pinch, "_earth", planet);
 
         // Landing zone (tag RocketPlace, on the ground layer, standing 1 above the ground so a tap's
         // ray meets it before the planet) with RocketPlace, which must wake before UISetting.
@@ -142,7 +143,7 @@ public static partial class BattleScenes
             c.size = new Vector3(3, 3, 3);
             HP hp = hq.AddComponent<HP>();
             hq.AddComponent<ApproachId>();
-            hq.AddComponent<Energy>();
+            Bars(hq);
             FloatingText(hq);
             ZombieHQ z = hq.AddComponent<ZombieHQ>();
             z._hp = hp;
@@ -176,7 +177,7 @@ public static partial class BattleScenes
             c.size = new Vector3(2.5f, 2, 2.5f);
             HP hp = hut.AddComponent<HP>();
             hut.AddComponent<ApproachId>();
-            hut.AddComponent<Energy>();
+            Bars(hut);
             FloatingText(hut);
             MudHutAI m = hut.AddComponent<MudHutAI>();
             m._hp = hp;

@@ -154,6 +154,10 @@ public static class LobbyScenes
         managers.AddComponent<StageClearCouponManager>();
         managers.AddComponent<StarterPackTime>();
         UnityAds ads = managers.AddComponent<UnityAds>();
+        // The scrolling backdrop; its BackgroundRenderer also puts time back to normal speed after a
+        // battle left from the pause menu (time scale 0).
+        GameObject background = new GameObject("Background");
+        background.AddComponent<BackgroundRenderer>().renderer = background.AddComponent<MeshRenderer>();
 
         GameObject ui = new GameObject("UI");
         UIManager um = ui.AddComponent<UIManager>();

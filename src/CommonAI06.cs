@@ -41,7 +41,8 @@ public class CommonAI06 : CharacterAI
         yield return new WaitForSeconds(0.267f);
 
         // 레이저 사라지기.
-        projectile.transform.FindChild("PlayerProjectile").gameObject.SetActive(false);
+        if (projectile)
+            projectile.transform.FindChild("PlayerProjectile").gameObject.SetActive(false);
 
         yield return new WaitForSeconds(1.033f);
 

@@ -124,6 +124,11 @@ public class PeopleAI : MonoBehaviour
 
             Destroy(other.gameObject);
         }
+        if (other.transform.parent == PlayerManager.Instance._rocket)
+        {
+            UISetting.Instance.SaveHuman();
+            Destroy(gameObject);
+        }
         if (other.tag == "ZombieBomb")
         {
             int damage = other.GetComponent<BombEffect>()._damage;

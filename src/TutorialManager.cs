@@ -149,7 +149,7 @@ public class TutorialManager : MonoBehaviour {
 	IEnumerator WaitSingleTutorial() {
 		yield return new WaitForSeconds(12f);
 		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial08.SetActive(true);
-		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial08.transform.FindChild("PlaceHelp").GetComponent<UILabel>().text = TBL.DataTable.Tutorial.map[9].Korean;
+		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial08.transform.FindChild("PlaceHelp").GetComponent<UILabel>().text = Language.Instance.Tutorial(9);
 		UISetting.Instance._timeCheck = true;
 	}
 
@@ -186,9 +186,9 @@ public class TutorialManager : MonoBehaviour {
 		UISetting.Instance.transform.GetComponent<ButtonSetting> ()._bottomRButton [1].GetComponent<ItemActionProgress> ()._remainTime = 0;
 
 		GameObject _healingToHud = SingletonDontDestroy<Util>.Instance.LoadPrefabInstance("Effects/3D_Recovery_01");
-		// The heal amount comes from the Rocket table row for the current _rocketAttackLevel, so
+		// The heal amount comes from the Rocket table row for the current _rocketHealingLevel, so
 		// that level must be a key of the map.
-		_healingToHud.transform.FindChild("3D_Recovery_01").GetComponent<Healing> ()._plusHeal = TBL.DataTable.Rocket.map [VerifyManager.Instance._rocketAttackLevel].Healing;
+		_healingToHud.transform.FindChild("3D_Recovery_01").GetComponent<Healing> ()._plusHeal = TBL.DataTable.Rocket.map [VerifyManager.Instance._rocketHealingLevel].Healing;
 		_healingToHud.transform.parent = FxManager.Instance.transform;
 		_healingToHud.transform.position = _SpawnParticle.position;
 		// All three item effects use this spawn point and rotation and are destroyed after 5 s.
@@ -202,7 +202,7 @@ public class TutorialManager : MonoBehaviour {
 	IEnumerator WaitHillCreate() {
 		yield return new WaitForSeconds(9);
 		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial09.SetActive(true);
-		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial09.transform.FindChild("PlaceHelp").GetComponent<UILabel>().text = TBL.DataTable.Tutorial.map[12].Korean;
+		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial09.transform.FindChild("PlaceHelp").GetComponent<UILabel>().text = Language.Instance.Tutorial(12);
 		UISetting.Instance._timeCheck = true;
 	}
 
@@ -232,7 +232,7 @@ public class TutorialManager : MonoBehaviour {
 
 
 		GameObject _infectionToHud = SingletonDontDestroy<Util>.Instance.LoadPrefabInstance("Effects/3D_Buff_01");
-		_infectionToHud.transform.FindChild("3D_Buff_01").GetComponent<Infection> ()._plusInfection = TBL.DataTable.Rocket.map [VerifyManager.Instance._rocketAttackLevel].Addiction;
+		_infectionToHud.transform.FindChild("3D_Buff_01").GetComponent<Infection> ()._plusInfection = TBL.DataTable.Rocket.map [VerifyManager.Instance._rocketAddictionLevel].Addiction;
 		_infectionToHud.transform.parent = FxManager.Instance.transform;
 		_infectionToHud.transform.position = _SpawnParticle.position;
 		_infectionToHud.transform.localRotation = Quaternion.Euler(new Vector3(56.74f, 44.5f, 5.01f));
@@ -245,7 +245,7 @@ public class TutorialManager : MonoBehaviour {
 	IEnumerator WaitInfectionCreate() {
 		yield return new WaitForSeconds(15);
 		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial10.SetActive(true);
-		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial10.transform.FindChild("PlaceHelp").GetComponent<UILabel>().text = TBL.DataTable.Tutorial.map[14].Korean;
+		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial10.transform.FindChild("PlaceHelp").GetComponent<UILabel>().text = Language.Instance.Tutorial(14);
 		UISetting.Instance._timeCheck = true;
 		// The wave is spawned only after the hint for entry 14 is shown, 15 s after the buff.
 		Attack ();
@@ -297,7 +297,7 @@ public class TutorialManager : MonoBehaviour {
 		_finalCamCheck = false;
 		UISetting.Instance._timeCheck = true;
 		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial11.SetActive(true);
-		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial11.transform.FindChild("PlaceHelp").GetComponent<UILabel>().text = TBL.DataTable.Tutorial.map[16].Korean;
+		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial11.transform.FindChild("PlaceHelp").GetComponent<UILabel>().text = Language.Instance.Tutorial(16);
 	}
 
 
@@ -355,7 +355,7 @@ public class TutorialManager : MonoBehaviour {
 
 		yield return new WaitForSeconds(3);
 		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial02.SetActive(true);
-		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial02.transform.FindChild("PlaceHelp").GetComponent<UILabel>().text = TBL.DataTable.Tutorial.map[1].Korean;
+		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial02.transform.FindChild("PlaceHelp").GetComponent<UILabel>().text = Language.Instance.Tutorial(1);
 		UISetting.Instance._timeCheck = true;
 	}
 
@@ -371,7 +371,7 @@ public class TutorialManager : MonoBehaviour {
 		yield return new WaitForSeconds(1);
 
 		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial03.SetActive(true);
-		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial03.transform.FindChild("PlaceHelp").GetComponent<UILabel>().text = TBL.DataTable.Tutorial.map[2].Korean;
+		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial03.transform.FindChild("PlaceHelp").GetComponent<UILabel>().text = Language.Instance.Tutorial(2);
 		UISetting.Instance._timeCheck = true;
 	}
 
@@ -387,7 +387,7 @@ public class TutorialManager : MonoBehaviour {
 	IEnumerator WaitTutorial03() {
 		yield return new WaitForSeconds(2);
 		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial04.SetActive(true);
-		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial04.transform.FindChild("PlaceHelp").GetComponent<UILabel>().text = TBL.DataTable.Tutorial.map[3].Korean;
+		_tutorialBlind.GetComponent<TutorialEvent>()._tutorial04.transform.FindChild("PlaceHelp").GetComponent<UILabel>().text = Language.Instance.Tutorial(3);
 		UISetting.Instance._timeCheck = true;
 	}
 

@@ -383,9 +383,8 @@ public class UISetting : MonoBehaviour {
 					// Boss level comes from the planet row, not from BossLevel().
 					_level = DataTable.Planet.map[_stage+1].BossLevel;
 			
-					// PlayerManager.Instance._bossUnit[i] is indexed by the spawn loop counter.
-					// This relies on _bossUnit being empty when the wave starts, so the i-th Add
-					// lands at index i.
+					// The boss just spawned is the last entry of _bossUnit, even while bosses of an
+					// earlier wave are still alive in it.
 					for(int i=0; i< RocketPlace.Instance._bossSpawnPosition.Length; i++)
 					{
 						// The stage's tens digit picks the boss prefab and _bossCount, so
@@ -449,23 +448,23 @@ public class UISetting : MonoBehaviour {
 							_bossCount = 9;
 						}
 
-						PlayerManager.Instance._bossUnit[i].transform.position = RocketPlace.Instance._bossSpawnPosition[i].position;
-						PlayerManager.Instance._bossUnit[i].transform.parent = UnitManager.Instance.transform;
-						PlayerManager.Instance._bossUnit[i].GetComponent<BossAI>()._id = _bossCount;
+						PlayerManager.Instance._bossUnit[PlayerManager.Instance._bossUnit.Count-1].transform.position = RocketPlace.Instance._bossSpawnPosition[i].position;
+						PlayerManager.Instance._bossUnit[PlayerManager.Instance._bossUnit.Count-1].transform.parent = UnitManager.Instance.transform;
+						PlayerManager.Instance._bossUnit[PlayerManager.Instance._bossUnit.Count-1].GetComponent<BossAI>()._id = _bossCount;
 						// Boss speed is read from the planet row _bossCount+1, which differs from
 						// the _stage+1 row used for everything else.
-						PlayerManager.Instance._bossUnit[i].GetComponent<BossAI>().walkSpeed = DataTable.Planet.map[_bossCount+1].BossSpeed;
-						PlayerManager.Instance._bossUnit[i].GetComponent<HP>()._level = _level;
-						PlayerManager.Instance._bossUnit[i].GetComponent<HP>()._maxHP = DataTableManager.Instance.BossHP(_bossCount, _level);
-						PlayerManager.Instance._bossUnit[i].GetComponent<HP>()._hp = DataTableManager.Instance.BossHP(_bossCount, _level);
-						PlayerManager.Instance._bossUnit[i].GetComponent<HP>()._attack = DataTableManager.Instance.BossAttack(_bossCount, _level);
+						PlayerManager.Instance._bossUnit[PlayerManager.Instance._bossUnit.Count-1].GetComponent<BossAI>().walkSpeed = DataTable.Planet.map[_bossCount+1].BossSpeed;
+						PlayerManager.Instance._bossUnit[PlayerManager.Instance._bossUnit.Count-1].GetComponent<HP>()._level = _level;
+						PlayerManager.Instance._bossUnit[PlayerManager.Instance._bossUnit.Count-1].GetComponent<HP>()._maxHP = DataTableManager.Instance.BossHP(_bossCount, _level);
+						PlayerManager.Instance._bossUnit[PlayerManager.Instance._bossUnit.Count-1].GetComponent<HP>()._hp = DataTableManager.Instance.BossHP(_bossCount, _level);
+						PlayerManager.Instance._bossUnit[PlayerManager.Instance._bossUnit.Count-1].GetComponent<HP>()._attack = DataTableManager.Instance.BossAttack(_bossCount, _level);
 
 						// One camera shake starts per boss spawned, so several shakes overlap when
 						// there are multiple spawn points.
 						StartCoroutine(CamShake());
 						GameObject fx = Util.Instance.LoadPrefabInstance("Effects/3D_Dead_02");
 						fx.transform.parent = FxManager.Instance.transform;
-						fx.transform.position = PlayerManager.Instance._bossUnit[i].transform.position + Vector3.up;
+						fx.transform.position = PlayerManager.Instance._bossUnit[PlayerManager.Instance._bossUnit.Count-1].transform.position + Vector3.up;
 						Destroy(fx, 3);
 					}
 
@@ -767,8 +766,8 @@ public class UISetting : MonoBehaviour {
 			_zombie[i].GetComponent<Energy>().enabled = false;
 		}
 
-		// The label and the credited amount use integer division on PlanetCoin.
-		_gameFail.transform.FindChild("CoinLabel").GetComponent<UILabel>().text = (DataTable.Planet.map[_stage+1].PlanetCoin/5).ToString("N0");
+		// The label shows the credited amount, a sixth of PlanetCoin by integer division.
+		_gameFail.transform.FindChild("CoinLabel").GetComponent<UILabel>().text = (DataTable.Planet.map[_stage+1].PlanetCoin/6).ToString("N0");
 		VerifyManager.Instance._coin += DataTable.Planet.map[_stage+1].PlanetCoin/6;
 		PlayerPrefs.SetInt("Coin", VerifyManager.Instance._coin);
 

@@ -29,9 +29,10 @@ public class ZombieCommonAI06 : ZombieAI
 		GetComponent<Animation>().Play("Idle");
 		yield return new WaitForSeconds(0.267f);
 
-		// About 0.667 seconds after spawning, the child named "PlayerProjectile" is switched off.
-		// If the projectile has already been destroyed by then, this access fails.
-		projectile.transform.FindChild("PlayerProjectile").gameObject.SetActive(false);
+		// About 0.667 seconds after spawning, the child named "PlayerProjectile" is switched off,
+		// unless a hit has already destroyed the projectile.
+		if (projectile)
+			projectile.transform.FindChild("PlayerProjectile").gameObject.SetActive(false);
 		yield return new WaitForSeconds(1.033f);
 
 		// The full cycle here is 0.6 + 0.4 + 0.267 + 1.033 = 2.3 seconds.

@@ -1,6 +1,7 @@
 // Stand-ins for UnityEngine.Animation, AudioSource, AudioClip, ParticleSystem, Renderer, MeshRenderer,
 // Material, Texture, Texture2D and GUI. Nothing is drawn or played: Animation and AudioSource record
-// what was asked (lastPlayed/playCount, isPlaying, AudioSource.PlayLog); GUI draws nothing.
+// what was asked (lastPlayed/playCount, isPlaying, AudioSource.PlayLog); GUI draws nothing and keeps
+// what the latest frame drew (GUI.drawn: each texture with its screen rect, groups applied).
 using System.Collections.Generic;
 
 namespace UnityEngine;
@@ -136,7 +137,22 @@ public class MeshRenderer : Renderer
 
 public static class GUI
 {
-    public static void BeginGroup(Rect position) { }
-    public static void EndGroup() { }
-    public static void DrawTexture(Rect position, Texture image) { }
+    static readonly List<KeyValuePair<Rect, Texture>> s_Drawn = new List<KeyValuePair<Rect, Texture>>();
+    static int s_Frame = -1;
+    static Vector2 s_Group;
+
+    // Empty when the latest frame drew nothing.
+    public static List<KeyValuePair<Rect, Texture>> drawn
+    {
+        get { if (s_Frame != Time.s_FrameCount) s_Drawn.Clear(); return s_Drawn; }
+    }
+
+    public static void BeginGroup(Rect position) { s_Group = new Vector2(position.x, position.y); }
+    public static void EndGroup() { s_Group = Vector2.zero; }
+
+    public static void DrawTexture(Rect position, Texture image)
+    {
+        if (s_Frame != Time.s_FrameCount) { s_Drawn.Clear(); s_Frame = Time.s_FrameCount; }
+        s_Drawn.Add(new KeyValuePair<Rect, Texture>(new Rect(position.x + s_Group.x, position.y + s_Group.y, position.width, position.height), image));
+    }
 }
