@@ -38,6 +38,22 @@ public static partial class BattleScenes
         return new Vector3(Mathf.Sin(t) * Mathf.Cos(p), Mathf.Cos(t), Mathf.Sin(t) * Mathf.Sin(p)) * (PlanetRadius + h);
     }
 
+    // A building that takes hits (zombie HQ, mud hut): tagged, with a box collider standing on the
+    // ground, HP, ApproachId, bars and floating text.
+    static HP Building(string name, Transform parent, float theta, float phi, string tag, Vector3 size)
+    {
+        GameObject go = OnPlanet(name, parent, theta, phi);
+        go.tag = tag;
+        BoxCollider c = go.AddComponent<BoxCollider>();
+        c.center = new Vector3(0, size.y / 2, 0);
+        c.size = size;
+        HP hp = go.AddComponent<HP>();
+        go.AddComponent<ApproachId>();
+        Bars(go);
+        FloatingText(go);
+        return hp;
+    }
+
     // An object standing on the planet (its up is the surface normal), child of parent.
     static GameObject OnPlanet(string name, Transform parent, float theta, float phi, float h = 0f)
     {
@@ -136,15 +152,8 @@ public static partial class BattleScenes
             paths[i] = new Transform[0];
             if (i >= hqCount) continue;
             float phi = hqPhi[i];
-            GameObject hq = OnPlanet($"ZombieHQ{i + 1}", hqRoot.transform, 55, phi);
-            hq.tag = "Zombie";
-            BoxCollider c = hq.AddComponent<BoxCollider>();
-            c.center = new Vector3(0, 1.5f, 0);
-            c.size = new Vector3(3, 3, 3);
-            HP hp = hq.AddComponent<HP>();
-            hq.AddComponent<ApproachId>();
-            Bars(hq);
-            FloatingText(hq);
+            HP hp = Building($"ZombieHQ{i + 1}", hqRoot.transform, 55, phi, "Zombie", new Vector3(3, 3, 3));
+            GameObject hq = hp.gameObject;
             ZombieHQ z = hq.AddComponent<ZombieHQ>();
             z._hp = hp;
             z._object = new[] { Child(hq, "Mesh", new Vector3(0, 1.5f, 0)).AddComponent<MeshRenderer>() };
@@ -170,15 +179,8 @@ public static partial class BattleScenes
         for (int j = 0; j < hutCount; j++)
         {
             float phi = hutPhi[j];
-            GameObject hut = OnPlanet($"MudHut{j + 1}", hutRoot.transform, 30, phi);
-            hut.tag = "MudHut";
-            BoxCollider c = hut.AddComponent<BoxCollider>();
-            c.center = new Vector3(0, 1, 0);
-            c.size = new Vector3(2.5f, 2, 2.5f);
-            HP hp = hut.AddComponent<HP>();
-            hut.AddComponent<ApproachId>();
-            Bars(hut);
-            FloatingText(hut);
+            HP hp = Building($"MudHut{j + 1}", hutRoot.transform, 30, phi, "MudHut", new Vector3(2.5f, 2, 2.5f));
+            GameObject hut = hp.gameObject;
             MudHutAI m = hut.AddComponent<MudHutAI>();
             m._hp = hp;
             m._object = new[] { Child(hut, "Mesh", new Vector3(0, 1, 0)).AddComponent<MeshRenderer>() };
