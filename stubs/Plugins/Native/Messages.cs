@@ -2,32 +2,21 @@
 // "[message] title: text" to standard output and records the message in Shown.
 using System.Collections.Generic;
 
-public class AndroidMessage
+public class AndroidMessage : NativeMessage<AndroidMessage> { }
+
+public class IOSMessage : NativeMessage<IOSMessage> { }
+
+// What the two popups share; each type keeps its own Shown list.
+public class NativeMessage<T> where T : NativeMessage<T>, new()
 {
-    public static readonly List<AndroidMessage> Shown = new List<AndroidMessage>();
+    public static readonly List<T> Shown = new List<T>();
 
     public string Title { get; private set; }
     public string Message { get; private set; }
 
-    public static AndroidMessage Create(string title, string message)
+    public static T Create(string title, string message)
     {
-        AndroidMessage m = new AndroidMessage { Title = title, Message = message };
-        Shown.Add(m);
-        System.Console.WriteLine("[message] " + title + ": " + message);
-        return m;
-    }
-}
-
-public class IOSMessage
-{
-    public static readonly List<IOSMessage> Shown = new List<IOSMessage>();
-
-    public string Title { get; private set; }
-    public string Message { get; private set; }
-
-    public static IOSMessage Create(string title, string message)
-    {
-        IOSMessage m = new IOSMessage { Title = title, Message = message };
+        T m = new T { Title = title, Message = message };
         Shown.Add(m);
         System.Console.WriteLine("[message] " + title + ": " + message);
         return m;
