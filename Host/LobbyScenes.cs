@@ -63,6 +63,9 @@ public static class LobbyScenes
         return Resources.Load(path) as GameObject;
     }
 
+    // Set by the host's --debug option: the title scene is built as a debug build's.
+    public static bool DebugBuild;
+
     // ---- Title: the persistent objects and the title screen ----
     static void BuildTitle()
     {
@@ -97,6 +100,7 @@ public static class LobbyScenes
         vm._googleProductTemplate = new List<GoogleProductTemplate>();
         vm._appleProductTemplate = new List<SA.IOSNative.StoreKit.Product>();
         vm._ver = "1.0.0";
+        vm._debug = DebugBuild;
         vm._googleID = string.Empty;
         vm._appleID = string.Empty;
         vm._time = string.Empty;

@@ -195,6 +195,7 @@ public static class Engine
         fixedAccumulator = 0;
         Time.Reset();
         Input.Reset();
+        HUDText.log.Clear();
         AndroidInAppPurchaseManager.Reset();
         UnityEngine.Advertisements.Advertisement.Reset();
     }
@@ -319,6 +320,7 @@ public static class Engine
             if (!(components[i] is MonoBehaviour m) || !m.started || m.destroyed || !m.m_Enabled) continue;
             MessageSet set = Messages(m.GetType());
             MethodInfo mi = which == 1 ? set.Update : which == 2 ? set.FixedUpdate : set.OnGUI;
+            if (which == 3) GUI.s_Owner = m;
             if (mi != null && m.m_GO.activeInHierarchy) Call(m, mi, null);
         }
     }

@@ -1,7 +1,8 @@
 // Stand-ins for UnityEngine.Animation, AudioSource, AudioClip, ParticleSystem, Renderer, MeshRenderer,
 // Material, Texture, Texture2D and GUI. Nothing is drawn or played: Animation and AudioSource record
 // what was asked (lastPlayed/playCount, isPlaying, AudioSource.PlayLog); GUI draws nothing and keeps
-// what the latest frame drew (GUI.drawn: each texture with its screen rect, groups applied).
+// what the latest frame drew (GUI.drawn: each texture with its screen rect, groups applied, and the
+// behaviour whose OnGUI drew it).
 using System.Collections.Generic;
 
 namespace UnityEngine;
@@ -137,12 +138,21 @@ public class MeshRenderer : Renderer
 
 public static class GUI
 {
-    static readonly List<KeyValuePair<Rect, Texture>> s_Drawn = new List<KeyValuePair<Rect, Texture>>();
+    // One texture drawn: where (screen pixels, top-left origin), what, and whose OnGUI drew it.
+    public struct Drawing
+    {
+        public Rect position;
+        public Texture image;
+        public MonoBehaviour owner;
+    }
+
+    static readonly List<Drawing> s_Drawn = new List<Drawing>();
     static int s_Frame = -1;
     static Vector2 s_Group;
+    internal static MonoBehaviour s_Owner;   // set by the engine's OnGUI pass
 
     // Empty when the latest frame drew nothing.
-    public static List<KeyValuePair<Rect, Texture>> drawn
+    public static List<Drawing> drawn
     {
         get { if (s_Frame != Time.s_FrameCount) s_Drawn.Clear(); return s_Drawn; }
     }
@@ -153,6 +163,6 @@ public static class GUI
     public static void DrawTexture(Rect position, Texture image)
     {
         if (s_Frame != Time.s_FrameCount) { s_Drawn.Clear(); s_Frame = Time.s_FrameCount; }
-        s_Drawn.Add(new KeyValuePair<Rect, Texture>(new Rect(position.x + s_Group.x, position.y + s_Group.y, position.width, position.height), image));
+        s_Drawn.Add(new Drawing { position = new Rect(position.x + s_Group.x, position.y + s_Group.y, position.width, position.height), image = image, owner = s_Owner });
     }
 }

@@ -59,23 +59,6 @@ public class BattleExtraTests
 
     static List<HUDText.Entry> Floating(GameObject go) { return Floating(Hud(go)); }
 
-    // Two fingers moving apart by spread pixels a frame (negative: together) for the given seconds.
-    static void Pinch(Session s, float spread, float seconds)
-    {
-        Input.SetTouches(new Touch(new Vector2(540, 360), TouchPhase.Moved, 0) { deltaPosition = new Vector2(-spread / 2, 0) },
-            new Touch(new Vector2(740, 360), TouchPhase.Moved, 1) { deltaPosition = new Vector2(spread / 2, 0) });
-        s.Run("wait " + seconds);
-        Input.ClearTouches();
-    }
-
-    // One finger dragged by delta pixels a frame for the given seconds.
-    static void Drag(Session s, Vector2 delta, float seconds)
-    {
-        Input.SetTouches(new Touch(new Vector2(640, 360), TouchPhase.Moved, 0) { deltaPosition = delta });
-        s.Run("wait " + seconds);
-        Input.ClearTouches();
-    }
-
     static float Height { get { return Camera.main.transform.localPosition.y; } }
 
     // Where the landing zone shows on the screen.
@@ -87,9 +70,9 @@ public class BattleExtraTests
     {
         Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
         float y = Screen.height - p.y - 100 + (texture == "Bar_hp" ? 2 : 8);
-        foreach (KeyValuePair<Rect, Texture> d in GUI.drawn)
-            if (d.Value != null && d.Value.name == texture && Mathf.Abs(d.Key.x - (p.x - 40)) < 0.01f && Mathf.Abs(d.Key.y - y) < 0.01f)
-                return d.Key.width;
+        foreach (GUI.Drawing d in GUI.drawn)
+            if (d.owner.gameObject == go && d.image.name == texture && Mathf.Abs(d.position.x - (p.x - 40)) < 0.01f && Mathf.Abs(d.position.y - y) < 0.01f)
+                return d.position.width;
         return -1;
     }
 
@@ -254,15 +237,14 @@ public class BattleExtraTests
         using (Session s = Battle("Game02", true))
         {
             Assert.Equal(55f, Height);
-            Pinch(s, 20, 0.2f);
-            Assert.InRange(Height, 45f, 52f);
-            Pinch(s, 200, 1);
+            Assert.Contains("CameraRoot/Main Camera: position (0, 50, 0) rotation (90, 0, 0)", s.Run("pinch 100", "show CameraRoot"));
+            s.Run("pinch 400");
             Assert.Equal(35f, Height);
-            Pinch(s, -200, 1);
+            s.Run("pinch -400");
             Assert.Equal(55f, Height);
 
             Vector3 centre = LandingOnScreen;
-            Drag(s, new Vector2(10, 30), 0.2f);
+            s.Run("swipe 120 360");
             float moved = (LandingOnScreen - centre).magnitude;
             Assert.True(moved > 50, "the planet turned on the screen");
             s.Run("click " + Place, "wait 0.2");
@@ -281,7 +263,7 @@ public class BattleExtraTests
         using (Session s = Battle("Game02", true, RichRocket))
         {
             Vector3 centre = LandingOnScreen;
-            Drag(s, new Vector2(0, 30), 0.2f);
+            s.Run("swipe 0 360");
             Vector3 turned = LandingOnScreen;
             s.Run("click GameUI/TopLeftAnchor/Panel/PauseSprite", "click " + Place, "wait 1",
                 "click GameUI/TopAnchor/Panel/GamePauseLabel/ContinueButton", "wait 1.5");
@@ -291,10 +273,9 @@ public class BattleExtraTests
 
             WaitFor(s, () => Points >= 350, 30);
             s.Run("click " + Item(3), "wait 0.2", "tap Planet/ZombieHQs/ZombieHQ1", "wait 0.5");
-            Pinch(s, 200, 1);
+            s.Run("pinch 400");
             Assert.InRange(Height, 54.5f, 55.5f);   // shaking, but not zoomed
-            s.Run("wait 1");
-            Pinch(s, 200, 1);
+            s.Run("wait 2", "pinch 400");
             Assert.Equal(35f, Height);
         }
     }
@@ -383,6 +364,9 @@ public class BattleExtraTests
             Assert.Equal(-1, Bar(hq, "Bar_hp"));
             HUDText.Entry hit = Floating(unit).Last();
             Assert.True(int.Parse(hit.text) < 0 && hit.color == Color.red, "the hit floats a red number");
+            string screen = s.Run("show Planet/CommonCharacter01(Clone)");
+            Assert.Contains("Planet/CommonCharacter01(Clone): [Bar_hp] " + Bar(unit, "Bar_hp").ToString("0.#", System.Globalization.CultureInfo.InvariantCulture) + " px", screen);
+            Assert.EndsWith("Planet/CommonCharacter01(Clone) floats: " + hit.text, screen.TrimEnd());
 
             HP hqHP = hq.GetComponent<HP>();
             for (int i = 0; i < 30 && hqHP._hp == hqHP._maxHP; i++)

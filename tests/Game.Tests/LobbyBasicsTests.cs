@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using SA.Common.Pattern;
 using UnityEngine;
@@ -102,9 +101,7 @@ public class LobbyBasicsTests
             Application.platform = platform;
             try
             {
-                s.Run(Lobby, "wait 1");
-                Input.SetKey(key, true);
-                s.Run("wait 0.1");
+                s.Run(Lobby, "wait 1", "key " + key);
                 Assert.Equal(quits, Engine.QuitRequested);
             }
             finally
@@ -122,12 +119,7 @@ public class LobbyBasicsTests
             string title = s.Run("show Title");
             Assert.Equal("Start", Line(title, "Title/StartButton/Label"));
             Assert.Equal("Ver . 1.0.0", Line(title, "Title/VerLabel"));
-            TextWriter console = Console.Out;
-            StringWriter printed = new StringWriter();
-            Console.SetOut(printed);
-            try { s.Run("click Title/FaceBookButton"); }
-            finally { Console.SetOut(console); }
-            Assert.Contains("OpenURL: https://www.facebook.com/example-game-page/", printed.ToString());
+            Assert.Contains("OpenURL: https://www.facebook.com/example-game-page/", s.Run("click Title/FaceBookButton"));
             Assert.Equal("Title", Engine.CurrentScene);
         }
     }
@@ -308,11 +300,11 @@ public class LobbyBasicsTests
         {
             Singleton<AndroidNotificationManager>.Instance.CancelAllLocalNotifications();
             Seed(s, true, ("EnergyTimeStamp", Now() + stampFromNow), ("CurrentPlanet", 3));
-            s.Run(Lobby, "wait 2", Map, "wait 1", Enter, "wait 1", "click " + Stages + "1/GameButton", "wait 1");
+            string printed = s.Run(Lobby, "wait 2", Map, "wait 1", Enter, "wait 1", "click " + Stages + "1/GameButton", "wait 1");
             Assert.Equal("Game02", Engine.CurrentScene);
             Assert.InRange(PlayerPrefs.GetInt("EnergyTimeStamp") - Now(), expected - 3, expected + 1);
             AndroidNotificationBuilder notice = Assert.Single(Singleton<AndroidNotificationManager>.Instance.Scheduled);
-            Assert.Equal((0, "Notice", "Your energy is full! Come back and fight."), (notice.Id, notice.Title, notice.Message));
+            Assert.Contains("[notification] 0 in " + notice.Time + " s: Notice: Your energy is full! Come back and fight.", printed);
             Assert.InRange(notice.Time, expected - 3, expected + 1);
         }
     }

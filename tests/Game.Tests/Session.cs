@@ -21,19 +21,27 @@ public class Session : IDisposable
         Restart();
     }
 
-    // Runs the command lines and returns what the program printed; fails on a game exception.
+    // Runs the command lines and returns what the program printed (the stand-ins' and the game's own
+    // console output too, as on the host's standard output); fails on a game exception.
     public string Run(params string[] lines)
     {
         StringWriter output = new StringWriter();
-        foreach (string line in lines)
-            Commands.Execute(line, output);
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            foreach (string line in lines)
+                Commands.Execute(line, output);
+        }
+        finally { Console.SetOut(console); }
         Assert.Empty(Engine.Exceptions);
         return output.ToString();
     }
 
     // Quits and starts the program again on the same saved progress, as a new process: the
-    // game's static fields (all default-initialised) start from their defaults again.
-    public void Restart()
+    // game's static fields (all default-initialised) start from their defaults again. debug: the
+    // host's --debug option.
+    public void Restart(bool debug = false)
     {
         Type[] types = typeof(VerifyManager).Assembly.GetTypes();
         var closed = types.Where(t => !t.IsGenericTypeDefinition && t.BaseType != null && t.BaseType.IsGenericType
@@ -42,7 +50,7 @@ public class Session : IDisposable
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 if (!f.IsLiteral && !f.IsInitOnly && !f.Name.Contains("<"))
                     f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-        HostRun.Start(PrefsPath);
+        HostRun.Start(PrefsPath, debug);
     }
 
     public void Dispose()

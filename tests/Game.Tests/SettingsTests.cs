@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -24,17 +23,6 @@ public class SettingsTests
         s.Restart();
         s.Run("click Title/StartButton", "wait 3");
         return s;
-    }
-
-    // What the stand-ins printed (OpenURL, Google Play screens) while the lines ran.
-    static string Printed(Session s, params string[] lines)
-    {
-        TextWriter old = Console.Out;
-        StringWriter printed = new StringWriter();
-        Console.SetOut(printed);
-        try { s.Run(lines); }
-        finally { Console.SetOut(old); }
-        return printed.ToString();
     }
 
     static bool Active(string path)
@@ -217,8 +205,8 @@ public class SettingsTests
         using (Session s = Lobby())
         {
             s.Run(Settings, "wait 0.5");
-            Assert.Contains("[google play] achievements:", Printed(s, Item + "1"));
-            Assert.Contains("[google play] leaderboards:", Printed(s, Item + "2"));
+            Assert.Contains("[google play] achievements:", s.Run(Item + "1"));
+            Assert.Contains("[google play] leaderboards:", s.Run(Item + "2"));
         }
     }
 
@@ -228,8 +216,8 @@ public class SettingsTests
         using (Session s = Lobby())
         {
             s.Run(Settings, "wait 0.5");
-            Assert.Contains("OpenURL: https://social.example/game-page/", Printed(s, Item + "3"));
-            Assert.Contains("OpenURL: https://store.example/apps/details?id=com.example.game", Printed(s, Item + "4"));
+            Assert.Contains("OpenURL: https://social.example/game-page/", s.Run(Item + "3"));
+            Assert.Contains("OpenURL: https://store.example/apps/details?id=com.example.game", s.Run(Item + "4"));
         }
     }
 
@@ -297,8 +285,7 @@ public class SettingsTests
         {
             PlayerPrefs.SetInt("RocketLevel", 5);
             PlayerPrefs.SetInt("CommonStorageID0", 2);
-            s.Restart();
-            VerifyManager.Instance._debug = true;
+            s.Restart(debug: true);
             s.Run("click Title/StartButton", "wait 3", "click UI/MainPanel/RightAnchor/Panel/Button", "wait 0.5");
             int coin = VerifyManager.Instance._coin, coupon = VerifyManager.Instance._coupon, gem = VerifyManager.Instance._gem;
 

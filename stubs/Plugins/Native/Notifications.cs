@@ -1,6 +1,7 @@
 // Stand-in for the native local-notification plugins (Stan's Assets Android Native / IOS Native):
 // AndroidNotificationBuilder, AndroidNotificationManager, ISN_LocalNotification,
-// ISN_LocalNotificationsController. Nothing is shown; schedules are recorded in public lists.
+// ISN_LocalNotificationsController. Nothing is shown; schedules are recorded in public lists and
+// printed ("[notification] ...").
 using System;
 using System.Collections.Generic;
 using SA.Common.Models;
@@ -32,6 +33,7 @@ public class AndroidNotificationManager : Singleton<AndroidNotificationManager>
     {
         Scheduled.RemoveAll(b => b.Id == builder.Id);
         Scheduled.Add(builder);
+        Console.WriteLine("[notification] " + builder.Id + " in " + builder.Time + " s: " + builder.Title + ": " + builder.Message);
         return builder.Id;
     }
 
@@ -86,6 +88,7 @@ public static class ISN_LocalNotificationsController
     internal static void Schedule(ISN_LocalNotification notification)
     {
         Scheduled.Add(notification);
+        Console.WriteLine("[notification] " + notification.Id + " at " + notification.Date + ": " + notification.Message);
         System.Action<Result> handlers = OnNotificationScheduleResult;
         if (handlers != null) handlers(new Result(true));
     }
