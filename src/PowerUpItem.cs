@@ -36,7 +36,7 @@ public class PowerUpItem : MonoBehaviour
 			SingletonDontDestroy<VerifyManager>.Instance._characterBatchUnlock = true;
 		}
 
-		// The coin balance is not checked here, so the balance can go negative. Each value is
+		// Coins are checked by PowerUpManager.Update, which greys the button. Each value is
 		// written to PlayerPrefs right after it changes, so the saved progress follows the
 		// in-memory state.
 		SingletonDontDestroy<VerifyManager>.Instance._coin -= _price;

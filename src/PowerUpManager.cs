@@ -103,11 +103,10 @@ public class PowerUpManager : MonoBehaviour {
 			// Update of an enabled object.
 			for (int i = 0; i < _commonPowerUp.Length; i++) {
 				// Level 0 means not yet owned. Only common slots 1 to 4 can be bought here, and
-				// each is checked only while _currentPlanet equals exactly 2, 4, 6 or 8; on other
-				// planets their buttons keep whatever state they last had.
+				// each is checked on every planet from which OnEnable offers it (2, 4, 6 or 8 on).
 				if (SingletonDontDestroy<VerifyManager>.Instance._commonCharacter [i].level == 0) {
 
-					if (SingletonDontDestroy<VerifyManager>.Instance._currentPlanet == 2) {
+					if (SingletonDontDestroy<VerifyManager>.Instance._currentPlanet >= 2 && SingletonDontDestroy<VerifyManager>.Instance._commonCharacter [1].level == 0) {
 						// For an unowned character, _price holds the purchase cost from the
 						// BuyCharacter table that OnEnable set, not a level-up cost.
 						if (SingletonDontDestroy<VerifyManager>.Instance._coin >= _commonPowerUp [1]._price) {
@@ -119,7 +118,7 @@ public class PowerUpManager : MonoBehaviour {
 						}
 					}
 
-					if (SingletonDontDestroy<VerifyManager>.Instance._currentPlanet == 4) {
+					if (SingletonDontDestroy<VerifyManager>.Instance._currentPlanet >= 4 && SingletonDontDestroy<VerifyManager>.Instance._commonCharacter [2].level == 0) {
 						if (SingletonDontDestroy<VerifyManager>.Instance._coin >= _commonPowerUp [2]._price) {
 							_commonPowerUp [2]._powerButton.transform.FindChild ("Background").GetComponent<UISprite> ().spriteName = "OrangeButton";
 							_commonPowerUp [2]._powerButton.GetComponent<BoxCollider> ().enabled = true;
@@ -129,7 +128,7 @@ public class PowerUpManager : MonoBehaviour {
 						}
 					}
 
-					if (SingletonDontDestroy<VerifyManager>.Instance._currentPlanet == 6) {
+					if (SingletonDontDestroy<VerifyManager>.Instance._currentPlanet >= 6 && SingletonDontDestroy<VerifyManager>.Instance._commonCharacter [3].level == 0) {
 						if (SingletonDontDestroy<VerifyManager>.Instance._coin >= _commonPowerUp [3]._price) {
 							_commonPowerUp [3]._powerButton.transform.FindChild ("Background").GetComponent<UISprite> ().spriteName = "OrangeButton";
 							_commonPowerUp [3]._powerButton.GetComponent<BoxCollider> ().enabled = true;
@@ -139,7 +138,7 @@ public class PowerUpManager : MonoBehaviour {
 						}
 					}
 
-					if (SingletonDontDestroy<VerifyManager>.Instance._currentPlanet == 8) {
+					if (SingletonDontDestroy<VerifyManager>.Instance._currentPlanet >= 8 && SingletonDontDestroy<VerifyManager>.Instance._commonCharacter [4].level == 0) {
 						if (SingletonDontDestroy<VerifyManager>.Instance._coin >= _commonPowerUp [4]._price) {
 							_commonPowerUp [4]._powerButton.transform.FindChild ("Background").GetComponent<UISprite> ().spriteName = "OrangeButton";
 							_commonPowerUp [4]._powerButton.GetComponent<BoxCollider> ().enabled = true;

@@ -235,6 +235,20 @@ public class TeamTests
         }
     }
 
+    // Row 1 is offered from planet 2 on, so it is refused on planet 4 as well.
+    [Fact]
+    public void BuyingIsRefusedOnEveryPlanetTheRowIsOfferedOn()
+    {
+        using (Session s = new Session())
+        {
+            Lobby(s, 1000, planet: 4);
+            Assert.Contains("PowerUpItem1/CoinLabel: 3,000", OpenPowerUp(s));
+            Assert.Contains("did not run", s.Run("click " + Row + "1/PowerUpButton"));
+            Assert.Equal(0, PlayerPrefs.GetInt("CommonCharacterLevel1"));
+            Assert.Equal(1000, PlayerPrefs.GetInt("Coin"));
+        }
+    }
+
     [Theory]
     [InlineData("LevelupButton", "LevelLabel", "RocketLevel", "HPPrice")]
     [InlineData("AttackLevelupButton", "AttackLevelLabel", "RocketAttackLevel", "AttackPrice")]
