@@ -181,6 +181,12 @@ public class CommonCharacterChooseManager : MonoBehaviour {
 		transform.FindChild ("TopAnchor/Panel").gameObject.SetActive (true);
 		transform.FindChild ("BottomAnchor/Panel").gameObject.SetActive (true);
 		SoundManager.Instance.PlaySound ("UI/CARTOO098", 0f, new Vector3(), false);
+		// As in the storage, Use is off for a card at its cap (a rocket stat at 20, a character at
+		// 10); the card can still be kept or sold.
+		bool _max = kind < 5 ? new int[] { VerifyManager.Instance._rocketLevel, VerifyManager.Instance._rocketAttackLevel, VerifyManager.Instance._rocketHealingLevel,
+			VerifyManager.Instance._rocketAddictionLevel, VerifyManager.Instance._pointLevel, VerifyManager.Instance._pointSpeedLevel } [item] == 20 : VerifyManager.Instance._commonCharacter [rand].level == 10;
+		_useButton.transform.FindChild ("Background").GetComponent<UISprite> ().spriteName = _max ? "GrayButton" : "OrangeButton";
+		_useButton.GetComponent<BoxCollider> ().enabled = !_max;
 	}
 
 	//storage key allocation

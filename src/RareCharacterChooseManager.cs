@@ -189,6 +189,11 @@ public class RareCharacterChooseManager : MonoBehaviour
 			_storage = new VerifyManager.Storage (_storageKey, VerifyManager.Instance._legendCharacter [rand].name, rand);
 			VerifyManager.Instance._legendStorage.Add (_storage);
 		}
+		// As in the storage, Use is off for a character already at level 10; the card can still
+		// be kept or sold.
+		bool _max = (randKind > 2 ? VerifyManager.Instance._rareCharacter [rand] : VerifyManager.Instance._legendCharacter [rand]).level == 10;
+		_useButton.transform.FindChild ("Background").GetComponent<UISprite> ().spriteName = _max ? "GrayButton" : "OrangeButton";
+		_useButton.GetComponent<BoxCollider> ().enabled = !_max;
 	}
 		
 	/// <summary>

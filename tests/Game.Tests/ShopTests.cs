@@ -221,6 +221,23 @@ public class ShopTests
         }
     }
 
+    // J20, J21 from a summon: Use is off at the cap, as in the storage, and the card is kept.
+    [Theory]
+    [InlineData("Common", 2, "CommonCharacterLevel4", 10, "CommonStorageID0")]
+    [InlineData("Common", 1, "RocketLevel", 20, "ItemStorageID0")]
+    [InlineData("Rare", 1, "RareCharacterLevel1", 10, "RareStorageID0")]
+    public void UseIsOffForADrawnCardAtTheLevelCap(string kind, int seed, string levelKey, int cap, string key)
+    {
+        using (Session s = Lobby("Coupon", 10, levelKey, cap))
+        {
+            Draw(s, kind, seed);
+            Assert.Contains("UseButton did not run", s.Run("click " + Screen(kind) + "BottomAnchor/Panel/UseButton", "wait 3"));
+            s.Run("click " + Screen(kind) + "BottomAnchor/Panel/OKButton", "wait 0.5", "click " + Screen(kind) + "CenterAnchor/ConfirmPanel/ConfirmButton", "wait 1");
+            Assert.Equal(cap, PlayerPrefs.GetInt(levelKey));
+            Assert.True(PlayerPrefs.HasKey(key));
+        }
+    }
+
     // J23: Shop row 1 (5,000 coins) and row 6 (5 coupons), each for 10 gems.
     [Theory]
     [InlineData("CoinPlusButtonSprite", 0, "Buy 5,000 coins for 10 gems?", "Coin", 5000)]
