@@ -91,24 +91,39 @@ public class Json : MonoBehaviour {
 		}
 
 		var commonStorageId=n["CommonStorageID"];        
+		// A load replaces the stored cards: every current key goes (0 to 99, the range VerifyManager
+		// loads), and each snapshot card is saved under its index and listed as VerifyManager lists
+		// it at load. The other three storage kinds follow the same rule.
+		for(int i=0;i<100;i++)
+			PlayerPrefs.DeleteKey("CommonStorageID"+i);
+		SingletonDontDestroy<VerifyManager>.Instance._commonStorage.Clear();
 		for(int i=0;i<commonStorageId.Count;i++)
 		{
-			SingletonDontDestroy<VerifyManager>.Instance._commonStorage[i]._id=Convert.ToInt32((string)commonStorageId[string.Format("CommonStorageID{0:00}",i)]);
-			PlayerPrefs.SetInt("CommonStorageID"+i,SingletonDontDestroy<VerifyManager>.Instance._commonStorage[i]._id);
+			int id=Convert.ToInt32((string)commonStorageId[string.Format("CommonStorageID{0:00}",i)]);
+			PlayerPrefs.SetInt("CommonStorageID"+i,id);
+			SingletonDontDestroy<VerifyManager>.Instance._commonStorage.Add(new VerifyManager.Storage("CommonStorageID"+i,SingletonDontDestroy<VerifyManager>.Instance._commonCharacter[id].name,id));
 		}
 
 		var rareStorageId=n["RareStorageID"];        
+		for(int i=0;i<100;i++)
+			PlayerPrefs.DeleteKey("RareStorageID"+i);
+		SingletonDontDestroy<VerifyManager>.Instance._rareStorage.Clear();
 		for(int i=0;i<rareStorageId.Count;i++)
 		{
-			SingletonDontDestroy<VerifyManager>.Instance._rareStorage[i]._id=Convert.ToInt32((string)rareStorageId[string.Format("RareStorageID{0:00}",i)]);
-			PlayerPrefs.SetInt("RareStorageID"+i,SingletonDontDestroy<VerifyManager>.Instance._rareStorage[i]._id);
+			int id=Convert.ToInt32((string)rareStorageId[string.Format("RareStorageID{0:00}",i)]);
+			PlayerPrefs.SetInt("RareStorageID"+i,id);
+			SingletonDontDestroy<VerifyManager>.Instance._rareStorage.Add(new VerifyManager.Storage("RareStorageID"+i,SingletonDontDestroy<VerifyManager>.Instance._rareCharacter[id].name,id));
 		}
 
 		var legendStorageId=n["LegendStorageID"];        
+		for(int i=0;i<100;i++)
+			PlayerPrefs.DeleteKey("LegendStorageID"+i);
+		SingletonDontDestroy<VerifyManager>.Instance._legendStorage.Clear();
 		for(int i=0;i<legendStorageId.Count;i++)
 		{
-			SingletonDontDestroy<VerifyManager>.Instance._legendStorage[i]._id=Convert.ToInt32((string)legendStorageId[string.Format("LegendStorageID{0:00}",i)]);
-			PlayerPrefs.SetInt("LegendStorageID"+i,SingletonDontDestroy<VerifyManager>.Instance._legendStorage[i]._id);
+			int id=Convert.ToInt32((string)legendStorageId[string.Format("LegendStorageID{0:00}",i)]);
+			PlayerPrefs.SetInt("LegendStorageID"+i,id);
+			SingletonDontDestroy<VerifyManager>.Instance._legendStorage.Add(new VerifyManager.Storage("LegendStorageID"+i,SingletonDontDestroy<VerifyManager>.Instance._legendCharacter[id].name,id));
 		}
 
 
@@ -228,10 +243,14 @@ public class Json : MonoBehaviour {
 
 		var itemStorageId=n["ItemStorageID"];
 		
+		for(int i=0;i<100;i++)
+			PlayerPrefs.DeleteKey("ItemStorageID"+i);
+		SingletonDontDestroy<VerifyManager>.Instance._itemStorage.Clear();
 		for(int i=0;i<itemStorageId.Count;i++)
 		{
-			SingletonDontDestroy<VerifyManager>.Instance._itemStorage[i]._id=Convert.ToInt32((string)itemStorageId[string.Format("ItemStorageID{0:00}",i)]);
-			PlayerPrefs.SetInt("ItemStorageID"+i,SingletonDontDestroy<VerifyManager>.Instance._itemStorage[i]._id);
+			int id=Convert.ToInt32((string)itemStorageId[string.Format("ItemStorageID{0:00}",i)]);
+			PlayerPrefs.SetInt("ItemStorageID"+i,id);
+			SingletonDontDestroy<VerifyManager>.Instance._itemStorage.Add(new VerifyManager.Storage("ItemStorageID"+i,Language.Instance.RocketItemName(id + 1),id));
 		}
 
 		SingletonDontDestroy<VerifyManager>.Instance._event24=Convert.ToInt32((string)n["Event24"]);

@@ -288,6 +288,35 @@ public class SettingsTests
         }
     }
 
+    // After a load the storage holds exactly the saved cards: one drawn since is gone, the kept one
+    // is not doubled by a restart, and a fresh install gets it back.
+    [Fact]
+    public void CloudLoadPutsBackExactlyTheSavedCards()
+    {
+        using (Session s = Lobby("CommonStorageID3", 2, "Coupon", 3))
+        {
+            string[] load = { Settings, "wait 0.5", Item + "8", "click UI/Setting/ConfirmWindow/OKButton", "wait 1" };
+            s.Run(Settings, "wait 0.5", Item + "7", "click UI/Setting/ConfirmWindow/OKButton", "click UI/Setting/ConfirmWindow/CancelButton", "click UI/Setting/ExitButton",
+                "click UI/MainPanel/RightAnchor/Panel/CharacterChooseButton", "wait 1", "click UI/LockPanel/CenterAnchor/Panel/CommonCharacterButton", "wait 1",
+                "click UI/CommonChoose/BottomRightAnchor/Panel/ChooseButton", "wait 2", "click UI/LockPanel/BottomLeftAnchor/Panel/BackButton", "wait 1");
+            Assert.Equal(2, VerifyManager.Instance._itemStorage.Count + VerifyManager.Instance._commonStorage.Count);
+            s.Run(load);
+            Assert.False(Active("UI/Loading"));
+            s.Restart();
+            s.Run("click Title/StartButton", "wait 3");
+            Assert.Empty(VerifyManager.Instance._itemStorage);
+            Assert.Equal(2, Assert.Single(VerifyManager.Instance._commonStorage)._id);
+
+            PlayerPrefs.DeleteAll();
+            s.Restart();
+            s.Run("click Title/StartButton", "wait 3");
+            s.Run(load);
+            VerifyManager.Storage card = Assert.Single(VerifyManager.Instance._commonStorage);
+            Assert.Equal(VerifyManager.Instance._commonCharacter[2].name, card.name);
+            Assert.Equal(2, PlayerPrefs.GetInt(card.saveName, -1));
+        }
+    }
+
     // ---- J34 debug panel ----
 
     [Fact]
