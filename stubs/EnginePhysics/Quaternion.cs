@@ -7,7 +7,6 @@ namespace UnityEngine;
 
 public struct Quaternion : IEquatable<Quaternion>
 {
-    public const float kEpsilon = 1e-6f;
     public float x, y, z, w;
 
     public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
@@ -30,9 +29,6 @@ public struct Quaternion : IEquatable<Quaternion>
             v.z + q.w * tz + (q.x * ty - q.y * tx));
     }
 
-    public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 1f - kEpsilon;
-    public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-
     public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
     public static Quaternion Inverse(Quaternion q)
@@ -47,8 +43,6 @@ public struct Quaternion : IEquatable<Quaternion>
         float m = (float)Math.Sqrt(Dot(q, q));
         return m < Mathf.Epsilon ? identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
     }
-
-    public Quaternion normalized => Normalize(this);
 
     public static Quaternion AngleAxis(float angle, Vector3 axis)
     {
@@ -186,19 +180,6 @@ public struct Quaternion : IEquatable<Quaternion>
         double th = Math.Acos(Math.Min(1f, d)), s = Math.Sin(th);
         float wa = (float)(Math.Sin((1 - t) * th) / s), wb = (float)(Math.Sin(t * th) / s);
         return Normalize(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
-    }
-
-    public static float Angle(Quaternion a, Quaternion b)
-    {
-        float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-        return d > 1f - kEpsilon ? 0f : (float)Math.Acos(d) * 2f * Mathf.Rad2Deg;
-    }
-
-    public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-    {
-        float angle = Angle(from, to);
-        if (angle == 0f) return to;
-        return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
     }
 
     public bool Equals(Quaternion o) => x.Equals(o.x) && y.Equals(o.y) && z.Equals(o.z) && w.Equals(o.w);
