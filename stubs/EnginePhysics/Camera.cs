@@ -17,7 +17,6 @@ public class Camera : Behaviour
 
     public float fieldOfView = 60f;     // vertical, degrees
     public float nearClipPlane = 0.3f;
-    public float farClipPlane = 1000f;
 
     public Camera() { all.Add(this); }
 

@@ -7,10 +7,8 @@ namespace UnityEngine;
 [Flags]
 public enum RigidbodyConstraints
 {
-    None = 0,
     FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
     FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-    FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126,
 }
 
 public class Rigidbody : Component
@@ -25,7 +23,7 @@ public class Rigidbody : Component
     public Rigidbody() { Physics.Register(this); }
 
     // The body's pose is its transform's world pose.
-    public Vector3 position { get => transform.position; set => transform.position = value; }
+    public Vector3 position => transform.position;
     public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
     public void AddForce(Vector3 force) { m_Force += force; }
@@ -48,8 +46,6 @@ public class Collider : Component
     public Collider() { Physics.Register(this); }
 
     public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-    public Rigidbody attachedRigidbody => Physics.BodyOf(this);
-    public Bounds bounds { get { PhysShape s = Shape(); return new Bounds((s.min + s.max) * 0.5f, s.max - s.min); } }
 
     internal virtual PhysShape Shape() => Box(Vector3.zero, Vector3.zero);
 

@@ -1,6 +1,6 @@
 // Stand-ins for UnityEngine.Animation, AudioSource, AudioClip, ParticleSystem, Renderer, MeshRenderer,
 // Material, Texture, Texture2D and GUI. Nothing is drawn or played: Animation and AudioSource record
-// what was asked (lastPlayed/playCount, isPlaying, AudioSource.PlayLog); GUI draws nothing and keeps
+// what was asked (lastPlayed/playCount, AudioSource.PlayLog); GUI draws nothing and keeps
 // what the latest frame drew (GUI.drawn: each texture with its screen rect, groups applied).
 using System.Collections.Generic;
 
@@ -21,10 +21,7 @@ public class Animation : Behaviour
 
 public class AudioClip : Object
 {
-    public AudioClip() { }
-    public AudioClip(string name) { this.name = name; }
-
-    public float length { get; internal set; } = 1f;   // seconds; blank clips last one second
+    public float length { get; } = 1f;   // seconds; blank clips last one second
 }
 
 public class AudioSource : Behaviour
@@ -39,21 +36,15 @@ public class AudioSource : Behaviour
     public float minDistance = 1f;
     public float maxDistance = 500f;
     public int playCount;
-    bool m_Playing;
-    float m_StartTime;
-
-    public bool isPlaying => m_Playing && (loop || clip == null || Time.time - m_StartTime < clip.length);
 
     public void Play()
     {
-        m_Playing = true;
-        m_StartTime = Time.time;
         playCount++;
         PlayLog.Add(clip != null ? clip.name : "(none)");
         if (PlayLog.Count > 256) PlayLog.RemoveAt(0);
     }
 
-    public void Stop() { m_Playing = false; }
+    public void Stop() { }
 }
 
 public class ParticleSystem : Component
@@ -69,7 +60,7 @@ public class ParticleSystem : Component
     {
         readonly ParticleSystem m_System;
         internal MainModule(ParticleSystem ps) { m_System = ps; }
-        public float duration { get => m_System.m_Duration; set => m_System.m_Duration = value; }
+        public float duration => m_System.m_Duration;
     }
 
     public struct EmissionModule
@@ -87,14 +78,12 @@ public class Texture : Object
 
 public class Texture2D : Texture
 {
-    public Texture2D() { }
     public Texture2D(int width, int height) { this.width = width; this.height = height; }
 }
 
 public class Material : Object
 {
     internal Renderer m_Owner;
-    readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
 
     public Color color = Color.white;
     public Texture mainTexture;
@@ -103,20 +92,14 @@ public class Material : Object
     public Material(Material source)
     {
         name = source.name; color = source.color; mainTexture = source.mainTexture;
-        foreach (var kv in source.m_Offsets) m_Offsets[kv.Key] = kv.Value;
     }
 
-    public void SetTextureOffset(string name, Vector2 value) { m_Offsets[name] = value; }
-    public Vector2 GetTextureOffset(string name) => m_Offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero;
+    public void SetTextureOffset(string name, Vector2 value) { }
 }
 
 public class Renderer : Component
 {
-    bool m_Enabled = true;
     Material m_Material;
-
-    public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-    public Material sharedMaterial { get => m_Material; set => m_Material = value; }
 
     // As in Unity, reading material gives this renderer its own instance (a copy of the shared one).
     public Material material
@@ -127,7 +110,6 @@ public class Renderer : Component
                 m_Material = new Material(m_Material ?? new Material()) { m_Owner = this };
             return m_Material;
         }
-        set { m_Material = value; }
     }
 }
 

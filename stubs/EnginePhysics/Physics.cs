@@ -8,11 +8,7 @@ namespace UnityEngine;
 
 public static class Physics
 {
-    public const int IgnoreRaycastLayer = 4;
-    public const int DefaultRaycastLayers = -5;
-    public const int AllLayers = -1;
-
-    public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+    public static Vector3 gravity { get; } = new Vector3(0f, -9.81f, 0f);
 
     static readonly List<Collider> colliders = new List<Collider>();
     static readonly List<Rigidbody> bodies = new List<Rigidbody>();
@@ -31,13 +27,6 @@ public static class Physics
 
     internal static void Register(Collider c) { colliders.Add(c); ids[c] = nextId++; }
     internal static void Register(Rigidbody b) { bodies.Add(b); }
-
-    // Tests: forget every collider, body and overlap.
-    internal static void Reset()
-    {
-        colliders.Clear(); bodies.Clear(); ids.Clear(); overlaps.Clear(); dead.Clear();
-        gravity = new Vector3(0f, -9.81f, 0f);
-    }
 
     // First Rigidbody on the collider's object or a parent (Unity's attachedRigidbody).
     internal static Rigidbody BodyOf(Collider c)
