@@ -7,7 +7,7 @@ namespace UnityEngine;
 
 public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 
-public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Spanish = 34, Unknown = 42 }
+public enum SystemLanguage { English = 10, German = 15, Korean = 23 }
 
 public static class Application
 {

@@ -13,7 +13,6 @@ public class Component : Object
 
     public T GetComponent<T>() where T : Component { return m_GO.GetComponent<T>(); }
     public T[] GetComponents<T>() where T : Component { return m_GO.GetComponents<T>(); }
-    public T GetComponentInChildren<T>() where T : Component { return m_GO.GetComponentInChildren<T>(); }
     public T[] GetComponentsInChildren<T>() where T : Component { return m_GO.GetComponentsInChildren<T>(); }
     public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return m_GO.GetComponentsInChildren<T>(includeInactive); }
 }

@@ -201,15 +201,6 @@ public static class Engine
 
     // ---- components in the scene ----
 
-    // Live components of type T on scene objects (not prefabs), active ones unless includeInactive.
-    internal static List<T> SceneComponents<T>(bool includeInactive = false) where T : Component
-    {
-        List<T> list = new List<T>();
-        foreach (Component c in components)
-            if (!c.destroyed && c is T t && (includeInactive || c.m_GO.activeInHierarchy)) list.Add(t);
-        return list;
-    }
-
     internal static IEnumerable<Object> FindScene(Type type)
     {
         if (type == typeof(GameObject))

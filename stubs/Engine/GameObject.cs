@@ -17,8 +17,6 @@ public sealed class GameObject : Object
     internal bool dontDestroy;
     string m_Tag = "Untagged";
 
-    public GameObject() : this("New Game Object") { }
-
     public GameObject(string name) : this(name, Engine.prefabDepth > 0, Engine.Building) { }
 
     internal GameObject(string name, bool asset, bool placeholder)

@@ -40,11 +40,6 @@ public class Object
 
     public override string ToString() { return destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
 
-    public static Object Instantiate(Object original)
-    {
-        return Cloner.Instantiate(original, false, default(Vector3), default(Quaternion));
-    }
-
     public static T Instantiate<T>(T original) where T : Object
     {
         return (T)Cloner.Instantiate(original, false, default(Vector3), default(Quaternion));

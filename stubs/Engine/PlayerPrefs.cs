@@ -72,14 +72,6 @@ public static class PlayerPrefs
 
     public static void SetInt(string key, int value) { Set(key, 'i', value.ToString(CultureInfo.InvariantCulture)); }
 
-    public static float GetFloat(string key, float defaultValue = 0f)
-    {
-        string v = Get(key, 'f');
-        return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
-    }
-
-    public static void SetFloat(string key, float value) { Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture)); }
-
     public static string GetString(string key, string defaultValue = "") { return Get(key, 's') ?? defaultValue; }
 
     public static void SetString(string key, string value) { Set(key, 's', value ?? ""); }

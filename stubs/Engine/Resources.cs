@@ -44,6 +44,4 @@ public class TextAsset : Object
     internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
 
     public byte[] bytes { get { return m_Bytes; } }
-
-    public string text { get { return System.Text.Encoding.UTF8.GetString(m_Bytes).TrimStart('\uFEFF'); } }
 }

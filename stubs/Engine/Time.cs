@@ -14,7 +14,7 @@ public static class Time
     public static float time { get { return (float)s_Time; } }
     public static float deltaTime { get { return s_InFixed ? s_FixedDeltaTime : s_DeltaTime; } }
     public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
-    public static float fixedDeltaTime { get { return s_FixedDeltaTime; } set { s_FixedDeltaTime = value; } }
+    public static float fixedDeltaTime { get { return s_FixedDeltaTime; } }
 
     public static float timeScale
     {

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Transform: the hierarchy (parent keeps the world pose, children in
 // order), local and world position/rotation/scale as a chain of translate-rotate-scale steps,
-// Translate, Rotate, LookAt, direction vectors and FindChild/Find by slash path. On a placeholder
+// Translate, direction vectors and FindChild by slash path. On a placeholder
 // FindChild creates the missing children (placeholders too) instead of returning null.
 using System.Collections.Generic;
 
@@ -39,7 +39,6 @@ public class Transform : Component
 
     public Vector3 up { get { return rotation * Vector3.up; } }
     public Vector3 forward { get { return rotation * Vector3.forward; } }
-    public Vector3 right { get { return rotation * Vector3.right; } }
 
     public Vector3 TransformPoint(Vector3 p)
     {
@@ -90,26 +89,9 @@ public class Transform : Component
         position = position + (relativeTo == Space.World ? translation : rotation * translation);
     }
 
-    public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-    {
-        Quaternion r = Quaternion.Euler(eulers);
-        if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * r;
-        else rotation = r * rotation;
-    }
-
-    public void LookAt(Transform target) { if (target != null) LookAt(target.position); }
-
-    public void LookAt(Vector3 worldPosition)
-    {
-        Vector3 dir = worldPosition - position;
-        if (dir != Vector3.zero) rotation = Quaternion.LookRotation(dir, Vector3.up);
-    }
-
     public int childCount { get { return children.Count; } }
 
     public Transform GetChild(int index) { return children[index]; }
-
-    public Transform Find(string name) { return FindChild(name); }
 
     public Transform FindChild(string name)
     {
