@@ -1,5 +1,5 @@
-// Stand-in for NGUI's UIGrid and UIScrollView. UIGrid lays its children out in cells when it
-// starts and whenever it is enabled again, then turns itself off (as NGUI does).
+// Stand-in for NGUI's UIGrid: it lays its children out in cells when it starts and whenever it
+// is enabled again, then turns itself off (as NGUI does).
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
@@ -29,8 +29,4 @@ public class UIGrid : MonoBehaviour
             if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
         }
     }
-}
-
-public class UIScrollView : MonoBehaviour
-{
 }

@@ -137,10 +137,10 @@ public class AndroidInventory
 public class GoogleProductTemplate
 {
     public string SKU;
-    public string Title { get; set; }
-    public string LocalizedPrice { get; set; }
-    public long PriceAmountMicros { get; set; }
-    public string PriceCurrencyCode { get; set; }
+    public string Title { get; }
+    public string LocalizedPrice { get; }
+    public long PriceAmountMicros { get; }
+    public string PriceCurrencyCode { get; }
     public float Price { get { return PriceAmountMicros / 1000000f; } }
 }
 

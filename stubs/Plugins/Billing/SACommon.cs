@@ -21,7 +21,6 @@ namespace SA.Common.Models
         public Result(bool succeeded = true) { IsSucceeded = succeeded; }
 
         public bool IsSucceeded { get; private set; }
-        public bool IsFailed { get { return !IsSucceeded; } }
     }
 }
 
