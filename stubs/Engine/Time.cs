@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Time: game time advanced by Engine.Frame. deltaTime and time are scaled
-// by timeScale; inside FixedUpdate (and the physics step) deltaTime is fixedDeltaTime.
+// Stand-in for UnityEngine.Time: game time advanced by Engine.Frame. deltaTime is scaled
+// by timeScale; inside FixedUpdate (and the physics step) it is fixedDeltaTime.
 namespace UnityEngine;
 
 public static class Time
@@ -11,7 +11,6 @@ public static class Time
     static float s_TimeScale = 1f;
     static float s_FixedDeltaTime = 0.02f;
 
-    public static float time { get { return (float)s_Time; } }
     public static float deltaTime { get { return s_InFixed ? s_FixedDeltaTime : s_DeltaTime; } }
     public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
     public static float fixedDeltaTime { get { return s_FixedDeltaTime; } }

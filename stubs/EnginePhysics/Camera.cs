@@ -1,5 +1,5 @@
 // Stand-ins for UnityEngine.Camera (perspective projection from the camera's transform; Camera.main is
-// the first enabled camera on an active object tagged "MainCamera") and UnityEngine.Screen (size set by the host).
+// the first enabled camera on an active object tagged "MainCamera") and UnityEngine.Screen (1280 x 720).
 using System;
 using System.Collections.Generic;
 
@@ -7,8 +7,8 @@ namespace UnityEngine;
 
 public static class Screen
 {
-    public static int width { get; set; } = 1280;
-    public static int height { get; set; } = 720;
+    public static int width { get; } = 1280;
+    public static int height { get; } = 720;
 }
 
 public class Camera : Behaviour

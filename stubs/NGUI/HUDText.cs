@@ -1,6 +1,6 @@
 // Stand-in for the HUD Text add-on (HUDText, HUDRoot, UIFollowTarget). HUDText.Add records each
-// floating text (numbers as NGUI prints them: "-25", "+10") in the instance's `texts` and in the
-// shared `HUDText.log`, which the host and tests read; nothing is drawn.
+// floating text (numbers as NGUI prints them: "-25", "+10") in the shared `HUDText.log`, which the
+// host and tests read; nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,13 +11,9 @@ public class HUDText : MonoBehaviour
         public HUDText hud;
         public string text;
         public Color color;
-        public float stay;
-        public float time;
-        public override string ToString() { return text; }
     }
 
     public static readonly List<Entry> log = new List<Entry>();
-    public List<Entry> texts = new List<Entry>();
 
     public void Add(object obj, Color c, float stayDuration)
     {
@@ -28,9 +24,7 @@ public class HUDText : MonoBehaviour
             text = val < 0 ? val.ToString() : "+" + val;
         }
         else text = obj == null ? "" : obj.ToString();
-        Entry e = new Entry { hud = this, text = text, color = c, stay = stayDuration, time = Time.time };
-        texts.Add(e);
-        log.Add(e);
+        log.Add(new Entry { hud = this, text = text, color = c });
     }
 }
 

@@ -1,12 +1,9 @@
 // Stand-in for NGUI's UIGrid: it lays its children out in cells when it starts and whenever it
-// is enabled again, then turns itself off (as NGUI does).
+// is enabled again (in rows, left to right), then turns itself off (as NGUI does).
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
     public int maxPerLine;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
@@ -23,9 +20,7 @@ public class UIGrid : MonoBehaviour
             Transform t = transform.GetChild(i);
             if (hideInactive && !t.gameObject.activeSelf) continue;
             float z = t.localPosition.z;
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * x, -cellHeight * y, z)
-                : new Vector3(cellWidth * y, -cellHeight * x, z);
+            t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, z);
             if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
         }
     }

@@ -1,7 +1,7 @@
 // Stand-in for the native local-notification plugins (Stan's Assets Android Native / IOS Native):
 // AndroidNotificationBuilder, AndroidNotificationManager, ISN_LocalNotification,
-// ISN_LocalNotificationsController. Nothing is shown; schedules are recorded in public lists and
-// printed ("[notification] ...").
+// ISN_LocalNotificationsController. Nothing is shown; schedules are printed ("[notification] ...") and
+// the Android ones kept in a public list.
 using System;
 using System.Collections.Generic;
 using SA.Common.Models;
@@ -57,20 +57,17 @@ public class ISN_LocalNotification
         Id = ++_lastId;
         Date = time;
         Message = message;
-        UseSound = useSound;
     }
 
     public int Id { get; private set; }
     public DateTime Date { get; private set; }
     public string Message { get; private set; }
-    public bool UseSound { get; private set; }
     public string Data { get; private set; }
-    public string SoundName { get; private set; }
-    public int Badges { get; private set; }
 
     public void SetData(string data) { Data = data; }
-    public void SetSoundName(string soundName) { SoundName = soundName; }
-    public void SetBadgesNumber(int badges) { Badges = badges; }
+    // No sound is played and no badge shown.
+    public void SetSoundName(string soundName) { }
+    public void SetBadgesNumber(int badges) { }
 
     public void Schedule()
     {
@@ -80,14 +77,10 @@ public class ISN_LocalNotification
 
 public static class ISN_LocalNotificationsController
 {
-    /// <summary>Every notification scheduled through ISN_LocalNotification.Schedule.</summary>
-    public static readonly List<ISN_LocalNotification> Scheduled = new List<ISN_LocalNotification>();
-
     public static event System.Action<Result> OnNotificationScheduleResult;
 
     internal static void Schedule(ISN_LocalNotification notification)
     {
-        Scheduled.Add(notification);
         Console.WriteLine("[notification] " + notification.Id + " at " + notification.Date + ": " + notification.Message);
         System.Action<Result> handlers = OnNotificationScheduleResult;
         if (handlers != null) handlers(new Result(true));
