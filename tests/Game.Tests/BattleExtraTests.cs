@@ -301,7 +301,8 @@ public class BattleExtraTests
 
     // J55: Game01's tutorial, in the player's language: hints from the Tutorial rows with the game
     // paused while each waits, the point level-up, five scripted deployments (each tap allowed from
-    // 60 points), the mud hut, then heal, cure and missile by the rocket's levels, to its end.
+    // 60 points), the mud hut, then heal, cure and missile by the rocket's levels, to its end; the
+    // stage is won only after it.
     [Fact]
     public void TutorialGuidesTheFirstBattleToItsEnd()
     {
@@ -354,6 +355,15 @@ public class BattleExtraTests
             Assert.NotNull(Engine.Find("Planet/Fx/MissileBomb(Clone)"));
             Assert.DoesNotContain("Tutorial", s.Run("show GameUI"));
             Assert.Equal(1f, Time.timeScale);
+
+            // The zombie HQ outlasts the tutorial (no victory opened under a hint); the player's own
+            // units then break it.
+            GameObject victory = Engine.Find("GameUI/TopAnchor/Panel/GameVictory");
+            Assert.False(victory.activeSelf);
+            Assert.Single(GameManager.Instance._zombieHQ);
+            for (int i = 0; i < 60 && !victory.activeSelf; i++)
+                s.Run("click " + Unit0, "wait 1");
+            Assert.True(victory.activeSelf, "the player's units win the stage after the tutorial");
         }
     }
 
