@@ -87,7 +87,8 @@ public class PowerUpManager : MonoBehaviour {
 
 	/// <summary>
 	/// Runs every frame so button colours and colliders follow the coin balance as it changes.
-	/// Nothing here runs in instant mode, where the level buttons are hidden anyway.
+	/// In instant mode nothing here runs until WaitLerp clears the flag; the card view's level
+	/// buttons stay hidden either way.
 	/// </summary>
 	void Update() {
 		if (_check == true) {
@@ -104,7 +105,8 @@ public class PowerUpManager : MonoBehaviour {
 			for (int i = 0; i < _commonPowerUp.Length; i++) {
 				// Level 0 means not yet owned. Only common slots 1 to 4 can be bought here, and
 				// each is checked on every planet from which OnEnable offers it (2, 4, 6 or 8 on).
-				if (SingletonDontDestroy<VerifyManager>.Instance._commonCharacter [i].level == 0) {
+				// The card view builds no sale rows, so unowned slots without a row are skipped.
+				if (SingletonDontDestroy<VerifyManager>.Instance._commonCharacter [i].level == 0 && _commonPowerUp [i] != null) {
 
 					if (SingletonDontDestroy<VerifyManager>.Instance._currentPlanet >= 2 && SingletonDontDestroy<VerifyManager>.Instance._commonCharacter [1].level == 0) {
 						// For an unowned character, _price holds the purchase cost from the

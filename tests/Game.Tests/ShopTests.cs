@@ -102,13 +102,15 @@ public class ShopTests
         }
     }
 
-    // J20: level 0 recruits the character (a colleague more), an owned one gains a level.
+    // J20: level 0 recruits the character (a colleague more), an owned one gains a level; on planet 3
+    // character 1 is for sale, a row the card view does not build.
     [Theory]
-    [InlineData(0, 1, 1, "A new character!")]
-    [InlineData(3, 4, 0, "You already have this character.")]
-    public void UsingADrawnCharacterCardRaisesItsLevelAndEmptiesItsSlot(int level, int expected, int colleagues, string notice)
+    [InlineData(0, 1, 1, "A new character!", 1)]
+    [InlineData(3, 4, 0, "You already have this character.", 1)]
+    [InlineData(0, 1, 1, "A new character!", 3)]
+    public void UsingADrawnCharacterCardRaisesItsLevelAndEmptiesItsSlot(int level, int expected, int colleagues, string notice, int planet)
     {
-        using (Session s = Lobby("Coupon", 3, "CommonCharacterLevel4", level))
+        using (Session s = Lobby("Coupon", 3, "CommonCharacterLevel4", level, "CurrentPlanet", planet))
         {
             Draw(s, "Common", 2);
             string shown = s.Run("click UI/CommonChoose/BottomAnchor/Panel/UseButton", "wait 3", "show UI/PowerUp/BottomAnchor", ConfirmPowerUp, "wait 3");
