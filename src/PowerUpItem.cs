@@ -21,9 +21,10 @@ public class PowerUpItem : MonoBehaviour
 
 	public void Price()
 	{
-		// Level 10 is the cap. This guard also catches presses that arrive before the button is
-		// disabled below.
-		if (_level == 10)
+		// Level 10 is the cap, and the coins must cover the price. This guard also catches presses
+		// that arrive before the button is disabled below or greyed by PowerUpManager.Update, which
+		// runs once a frame (e.g. two rows pressed in the same frame).
+		if (_level == 10 || SingletonDontDestroy<VerifyManager>.Instance._coin < _price)
 		{
 			return;
 		}
@@ -36,7 +37,7 @@ public class PowerUpItem : MonoBehaviour
 			SingletonDontDestroy<VerifyManager>.Instance._characterBatchUnlock = true;
 		}
 
-		// Coins are checked by PowerUpManager.Update, which greys the button. Each value is
+		// The coins were checked above, so the balance never goes negative. Each value is
 		// written to PlayerPrefs right after it changes, so the saved progress follows the
 		// in-memory state.
 		SingletonDontDestroy<VerifyManager>.Instance._coin -= _price;
