@@ -74,7 +74,7 @@ public abstract class SingletonDontDestroy<Ty> : MonoBehaviour where Ty : Single
 
 	void Awake()
 	{
-		if(m_Instance && m_Instance == this)
+		if(m_Instance && m_Instance != this)
 		{
 			Destroy(this.gameObject);
 		}
