@@ -80,6 +80,8 @@ public class RocketInfo : MonoBehaviour
     void Start()
     {
         Reload();
+        // OnEnable ran first; its "LV. Max" labels, which Reload just overwrote, are set again.
+        EnableDisable();
         // Listeners are added in Start, which runs once per component, so showing the screen again
         // does not register duplicate handlers.
         _rocketLevelupButton.onClick.Add(new EventDelegate(RocketHPLevelUp));
