@@ -30,8 +30,10 @@ public class ArchivementItem : MonoBehaviour {
 	void Start () 
 	{
 		// The else-if chains only work if flags are set in order, tier 0 before tier 1 and so on,
-		// which RewardButton keeps. If all five flags are true, no branch runs. _reward and the
-		// button then keep whatever they already held, and the label shows that old value.
+		// which RewardButton keeps. If all five flags are true, no branch runs: the button stays
+		// grey and off as set here, and the label keeps the last value of _reward.
+		transform.FindChild("RewardButton/Background").GetComponent<UISprite>().spriteName = "GrayButton";
+		transform.FindChild("RewardButton").GetComponent<BoxCollider>().enabled = false;
 		if(_archivement._id == 0)
 		{
 			// The goal uses <=, so the button turns on as soon as progress equals StepMax1, not
@@ -980,7 +982,7 @@ public class ArchivementItem : MonoBehaviour {
 		}
 
 		// Re-runs the setup so the row shows the next tier's reward and button state straight
-		// away. After the last tier, Start changes nothing, as described above.
+		// away. After the last tier, Start only greys the button, as described above.
 		Start();
 
 		// The shared count is zeroed, then Counter() is run, and only then is the result passed
