@@ -52,6 +52,8 @@ public class SoundManager : MonoBehaviour
 		}
 
 		init();
+		// A PlayBGM before Start already made the source with the default mute.
+		bgm.mute = bgmMute;
 	}
 
 	private void init()
