@@ -526,9 +526,13 @@ public class RocketInfo : MonoBehaviour
     public void ItemLevelUp()
     {
         SoundManager.Instance.PlaySound("UI/FX0149");       // 버튼 소리
+        // As Use is off at 20, a stat raised to 20 with coins while the card is shown takes no
+        // item; Cancel keeps it.
+        if (new int[] { VerifyManager.Instance._rocketLevel, VerifyManager.Instance._rocketAttackLevel, VerifyManager.Instance._rocketHealingLevel,
+            VerifyManager.Instance._rocketAddictionLevel, VerifyManager.Instance._pointLevel, VerifyManager.Instance._pointSpeedLevel }[_item] == 20)
+            return;
         // Applies a stored item for free. No coins are spent, and the upgrade count and
-        // achievement are not advanced here. An _item that matches none of these branches raises
-        // no level, yet the stored item below is still removed.
+        // achievement are not advanced here. _item is one of the six ItemState stats, 0 to 5.
         if (_item == (int)ItemState.Rocket) // 획득한 아이템이 로켓
         {
             VerifyManager.Instance._rocketLevel++;

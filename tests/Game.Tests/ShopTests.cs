@@ -136,6 +136,22 @@ public class ShopTests
         }
     }
 
+    // J21: a stat raised to 20 with coins while the drawn card is shown takes no card; Cancel keeps it.
+    [Fact]
+    public void ADrawnRocketItemIsNotAppliedToAStatRaisedToTwentyMeanwhile()
+    {
+        using (Session s = Lobby("Coupon", 3, "RocketLevel", 19, "Coin", 100000))
+        {
+            Draw(s, "Common", 1);
+            s.Run("click UI/CommonChoose/BottomAnchor/Panel/UseButton", "wait 1", "click UI/RocketInfo/CenterAnchor/Panel/LevelupButton",
+                "click UI/RocketInfo/CenterAnchor/ConfirmPanel/Buy/OKButton", "wait 0.1", "click UI/RocketInfo/BottomAnchor/Panel/ConfirmButton", "wait 0.5",
+                "click UI/RocketInfo/BottomAnchor/Panel/CancelButton", "wait 2");
+            Assert.Equal(20, PlayerPrefs.GetInt("RocketLevel"));
+            Assert.Equal(0, PlayerPrefs.GetInt("ItemStorageID0", -1));
+            Assert.Single(VerifyManager.Instance._itemStorage);
+        }
+    }
+
     // J22
     [Fact]
     public void EmptyStorageSaysSo()
