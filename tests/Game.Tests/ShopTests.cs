@@ -102,13 +102,15 @@ public class ShopTests
         }
     }
 
-    // J20: level 0 recruits the character (a colleague more), an owned one gains a level.
+    // J20: level 0 recruits the character (a colleague more), an owned one gains a level; on planet 3
+    // character 1 is for sale, a row the card view does not build.
     [Theory]
-    [InlineData(0, 1, 1, "A new character!")]
-    [InlineData(3, 4, 0, "You already have this character.")]
-    public void UsingADrawnCharacterCardRaisesItsLevelAndEmptiesItsSlot(int level, int expected, int colleagues, string notice)
+    [InlineData(0, 1, 1, "A new character!", 1)]
+    [InlineData(3, 4, 0, "You already have this character.", 1)]
+    [InlineData(0, 1, 1, "A new character!", 3)]
+    public void UsingADrawnCharacterCardRaisesItsLevelAndEmptiesItsSlot(int level, int expected, int colleagues, string notice, int planet)
     {
-        using (Session s = Lobby("Coupon", 3, "CommonCharacterLevel4", level))
+        using (Session s = Lobby("Coupon", 3, "CommonCharacterLevel4", level, "CurrentPlanet", planet))
         {
             Draw(s, "Common", 2);
             string shown = s.Run("click UI/CommonChoose/BottomAnchor/Panel/UseButton", "wait 3", "show UI/PowerUp/BottomAnchor", ConfirmPowerUp, "wait 3");
@@ -131,6 +133,22 @@ public class ShopTests
             Assert.Equal(2, PlayerPrefs.GetInt("RocketLevel"));
             Assert.False(PlayerPrefs.HasKey("ItemStorageID0"));
             Assert.Empty(VerifyManager.Instance._itemStorage);
+        }
+    }
+
+    // J21: a stat raised to 20 with coins while the drawn card is shown takes no card; Cancel keeps it.
+    [Fact]
+    public void ADrawnRocketItemIsNotAppliedToAStatRaisedToTwentyMeanwhile()
+    {
+        using (Session s = Lobby("Coupon", 3, "RocketLevel", 19, "Coin", 100000))
+        {
+            Draw(s, "Common", 1);
+            s.Run("click UI/CommonChoose/BottomAnchor/Panel/UseButton", "wait 1", "click UI/RocketInfo/CenterAnchor/Panel/LevelupButton",
+                "click UI/RocketInfo/CenterAnchor/ConfirmPanel/Buy/OKButton", "wait 0.1", "click UI/RocketInfo/BottomAnchor/Panel/ConfirmButton", "wait 0.5",
+                "click UI/RocketInfo/BottomAnchor/Panel/CancelButton", "wait 2");
+            Assert.Equal(20, PlayerPrefs.GetInt("RocketLevel"));
+            Assert.Equal(0, PlayerPrefs.GetInt("ItemStorageID0", -1));
+            Assert.Single(VerifyManager.Instance._itemStorage);
         }
     }
 
