@@ -78,8 +78,7 @@ public static partial class BattleScenes
 
     // Azimuths of the HQs, huts, boss entry and out-attack entry: HQs and huts alternate, then the two
     // entries, evenly around the planet, so no structure stands on another's road to the landing zone.
-    // The first HQ is at +x: the AIs compare distances in x and y only (Vector2.Distance), which
-    // reads true for things apart in x seen from the camera above.
+    // The first HQ is at +x.
     static void Azimuths(int hqs, int huts, out float[] hq, out float[] hut, out float boss, out float outAttack)
     {
         int slots = hqs + huts + 2, k = 0;

@@ -267,7 +267,7 @@ public class BossAI : MonoBehaviour {
 	public Transform FindTarget()
 	{
 		
-		// Ranks each Player by 2D distance using x and y only. Each starts at rank 1 and gains 1
+		// Ranks each Player by distance. Each starts at rank 1 and gains 1
 		// per strictly closer object, so the nearest has rank 1. Distances 3, 5, 3 give ranks 1,
 		// 3, 1; ties share rank 1 and the last one in the array wins. Returns null when none
 		// exist, and every tagged object needs ApproachId.
@@ -287,7 +287,7 @@ public class BossAI : MonoBehaviour {
 				return null;
 			}
 			
-			player[i]._approach = Vector2.Distance (playerobj[i].transform.position, transform.position);
+			player[i]._approach = Vector3.Distance (playerobj[i].transform.position, transform.position);
 		}
 		
 		for (int i = 0; i < player.Length; i++)
@@ -339,7 +339,7 @@ public class BossAI : MonoBehaviour {
 				return null;
 			}
 			
-			people[i]._approach = Vector2.Distance (peopleobj[i].transform.position, transform.position);
+			people[i]._approach = Vector3.Distance (peopleobj[i].transform.position, transform.position);
 		}
 		
 		for (int i = 0; i < people.Length; i++)

@@ -186,7 +186,7 @@ public class CharacterAI : MonoBehaviour
                 if (_enemy)
                 {
                     // 방어구가 존재하는 적 주변이면.
-                    if (Vector2.Distance(_enemy.position, transform.position) < _enemyAwayDistance)
+                    if (Vector3.Distance(_enemy.position, transform.position) < _enemyAwayDistance)
                     {
                         Vector3 dir = Vector3.zero;
                         Vector3 position = Vector3.zero;
@@ -795,7 +795,7 @@ public class CharacterAI : MonoBehaviour
             /*-----------------------------------------------------*/
 
             // e번째 me의 위치와 자신의 위치를 비교해서 거리를 _ap에 각각 넣어준다.
-            enemy[i]._approach = Vector2.Distance(enemyobj[i].transform.position, transform.position);
+            enemy[i]._approach = Vector3.Distance(enemyobj[i].transform.position, transform.position);
         }
 
         /*-----------------------------------------------------*/
@@ -877,7 +877,7 @@ public class CharacterAI : MonoBehaviour
             /*-----------------------------------------------------*/
 
             // e번째 me의 위치와 자신의 위치를 비교해서 거리를 _ap에 각각 넣어준다.
-            defence[i]._approach = Vector2.Distance(defenceobj[i].transform.position, transform.position);
+            defence[i]._approach = Vector3.Distance(defenceobj[i].transform.position, transform.position);
         }
 
         /*-----------------------------------------------------*/

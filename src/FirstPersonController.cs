@@ -126,8 +126,7 @@ public class FirstPersonController : MonoBehaviour
 
             else if (_enemy)
             {
-                // Vector2.Distance drops z, so the distance uses only x and y.
-                float _distance = Vector2.Distance(_enemy.position, transform.position);
+                float _distance = Vector3.Distance(_enemy.position, transform.position);
             
                 // 적타겟과의 거리
                 if (_distance > _enemyAwayDistance)
@@ -524,7 +523,7 @@ public class FirstPersonController : MonoBehaviour
 
 
     /// <summary>
-    /// Ranks zombies by 2D distance; the one with no closer rival keeps _id 1 and is returned.
+    /// Ranks zombies by distance; the one with no closer rival keeps _id 1 and is returned.
     /// </summary>
     public Transform FindTarget()
     {
@@ -546,7 +545,7 @@ public class FirstPersonController : MonoBehaviour
                 return null;
             }
 
-            enemy[i]._approach = Vector2.Distance(enemyobj[i].transform.position, transform.position);
+            enemy[i]._approach = Vector3.Distance(enemyobj[i].transform.position, transform.position);
         }
 
         for (int ii = 0; ii < enemy.Length; ii++)

@@ -153,7 +153,7 @@ public class ZombieAI : MonoBehaviour {
         // 플레이어에게 갈수 있으면
         if (_player) {
             // 플레이어 멀어짐. 다시 이동.
-            if (Vector2.Distance(_player.position, transform.position) > _playerAwayDistance) {
+            if (Vector3.Distance(_player.position, transform.position) > _playerAwayDistance) {
                 // Beyond _playerAwayDistance the zombie walks its waypoints in list order; with
                 // none left it stays still.
                 if (_warkPosition.Count > 0) {
@@ -335,7 +335,7 @@ public class ZombieAI : MonoBehaviour {
                 return null;
             }
 
-            player[i]._approach = Vector2.Distance(playerobj[i].transform.position, this.transform.position);
+            player[i]._approach = Vector3.Distance(playerobj[i].transform.position, this.transform.position);
 
         }
         
@@ -378,7 +378,7 @@ public class ZombieAI : MonoBehaviour {
                 Debug.LogWarning("Missing object");
                 return null;
             }
-            people[i]._approach = Vector2.Distance(peopleobj[i].transform.position, this.transform.position);
+            people[i]._approach = Vector3.Distance(peopleobj[i].transform.position, this.transform.position);
 
         }
 
