@@ -51,6 +51,7 @@ public class CharacterAI : MonoBehaviour
     /// Guards OnTriggerStay so that only one Healing repeat is started per zone entry.
     /// </summary>
     private bool _healing;
+    private bool _dieCheck;             // Die ran already; the destroy waits for the frame end.
     #endregion
     //======================================================================
 
@@ -514,6 +515,9 @@ public class CharacterAI : MonoBehaviour
     // 캐릭터 죽음.
     void Die()
     {        
+        if (_dieCheck) { return; }
+        _dieCheck = true;
+
         GameObject dieFX = SingletonDontDestroy<Util>.Instance.LoadPrefabInstance("Effects/3D_Dead_02");
         dieFX.transform.parent = FxManager.Instance.transform;
         dieFX.transform.position = transform.position + Vector3.up;

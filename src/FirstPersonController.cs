@@ -38,6 +38,7 @@ public class FirstPersonController : MonoBehaviour
 
     bool _infection;
     bool _healing;
+    bool _dieCheck;
 
     private float _refindTime;
 
@@ -364,6 +365,13 @@ public class FirstPersonController : MonoBehaviour
 
     void Die()
     {
+        // Two hits in one step, or a hit and the infection, both reach here before the destroy.
+        if (_dieCheck)
+        {
+            return;
+        }
+        _dieCheck = true;
+
 		GameObject deadFX = Util.Instance.LoadPrefabInstance("Effects/3D_Dead_02");
 		deadFX.transform.parent = FxManager.Instance.transform;
 		deadFX.transform.position = transform.position + Vector3.up;

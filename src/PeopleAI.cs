@@ -16,6 +16,7 @@ public class PeopleAI : MonoBehaviour
 
     private bool _infection;
     private bool _healing;
+    private bool _dieCheck;
     public bool _rocheckIn;
 
     private Healing heal;
@@ -273,6 +274,13 @@ public class PeopleAI : MonoBehaviour
     /// </summary>
     void Die()
     {
+        // Two hits in one step, or a hit and the infection, both reach here before the destroy.
+        if (_dieCheck)
+        {
+            return;
+        }
+        _dieCheck = true;
+
         GameObject zombie = SingletonDontDestroy<Util>.Instance.LoadPrefabInstance("Zombie/Common/CommonZombie01");
         zombie.transform.parent = UnitManager.Instance.transform;
 

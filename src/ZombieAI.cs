@@ -29,6 +29,7 @@ public class ZombieAI : MonoBehaviour {
     public bool _check;
     public bool _specialCheck;
     public bool _waitCheck;
+    bool _dieCheck;
     float _refindTime;
     public string _str;
 
@@ -233,7 +234,9 @@ public class ZombieAI : MonoBehaviour {
 				GetComponent<ColliderDisplayDamage>().DamageHUDText(_damage);
 			}
 		}
-		if (_hp._hp <= 0) {			
+		// _dieCheck makes Die run once when several hits land before the destroy at frame end.
+		if (_hp._hp <= 0 && !_dieCheck) {
+			_dieCheck = true;
 			Die();
 		}
         if (_defenceObject != isActiveAndEnabled) {
