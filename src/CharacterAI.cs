@@ -426,6 +426,8 @@ public class CharacterAI : MonoBehaviour
             _infection = false;
 
             infection = other.GetComponent<Infection>();
+            // A hit inside the zone lands here again; the running cure is replaced, not doubled.
+            CancelInvoke("InfectionCure");
             InvokeRepeating("InfectionCure", 0.0f, 1.0f);
             
             InfectionCancel();

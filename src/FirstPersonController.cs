@@ -277,6 +277,8 @@ public class FirstPersonController : MonoBehaviour
         {
             _infection = false;
             infection = other.GetComponent<Infection>();
+            // A hit inside the zone lands here again; the running cure is replaced, not doubled.
+            CancelInvoke("InfectionCure");
             InvokeRepeating("InfectionCure", 0, 1f);
             // Stops the infection countdown as soon as curing starts.
             InfectionCancel();

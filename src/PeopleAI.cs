@@ -189,6 +189,8 @@ public class PeopleAI : MonoBehaviour
 
                 infection = other.GetComponent<Infection>();
 
+                // A hit inside the zone lands here again; the running cure is replaced, not doubled.
+                CancelInvoke("InfectionCure");
                 InvokeRepeating("InfectionCure", 0.0f, 1.0f);
 
                 // The drain stops as the cure starts; leaving the zone ends the cure but does not
