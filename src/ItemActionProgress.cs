@@ -67,6 +67,7 @@ public class ItemActionProgress : MonoBehaviour
             // Placement input is disabled first and re-enabled 0.1 seconds later by Check, so the
             // click that pressed this button is not also read as a placement.
             SpawnPosition.Instance._check = false;
+            StartCoroutine(Check());
             // Exactly one SpawnPosition mode flag is set true per branch; all four must stay
             // mutually exclusive.
             if (!_check && _point <= UISetting.Instance.pointCount)
@@ -112,7 +113,6 @@ public class ItemActionProgress : MonoBehaviour
     /// </summary>
     private void Button()
     {
-        StartCoroutine(Check());
         _buttonSetting.IsOnDisable();
         SpawnPosition.Instance._pointTag = "Planet";
         _selectSprite.gameObject.SetActive(true);
