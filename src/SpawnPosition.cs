@@ -41,20 +41,22 @@ public class SpawnPosition : MonoBehaviour {
         // 바닥을 누르면 로켓 스폰 또는 아이템 설치가 된다.
         if ((Input.touches.Length == 1) || (Input.GetMouseButton(0)) || (Input.GetMouseButtonUp(0)))
         {
-            // SpawnCount reads Input.touches[0], so a mouse click with no touch present throws an
-            // index error there.
+            // SpawnCount reads the first touch, so a mouse click with no touch present places nothing.
             SpawnCount();
         }                
 	}      
     
     private void SpawnCount()
     {
-        // hit is still empty here, so distance is measured from the camera to the world origin.
-        // The cast range is therefore the camera's 2D distance from the origin, not the distance
-        // to the tapped ground.
+        if (Input.touches.Length == 0)
+        {
+            return;
+        }
+        // The cast reaches the planet's centre, which lies beyond any ground point in view, from
+        // wherever the camera has been turned.
         RaycastHit hit = new RaycastHit();
         Ray ray = Camera.main.ScreenPointToRay(Input.touches[0].position);        
-        float distance = Vector2.Distance(Camera.main.transform.position, hit.point);
+        float distance = Vector3.Distance(Camera.main.transform.position, geoSphere.position);
 
         // 바닥에 레이를 쏜다.
         Debug.DrawRay(ray.origin, ray.direction * distance);
