@@ -32,6 +32,8 @@ public class AutoDestory : MonoBehaviour
 			}
 			
 			GameObject.Destroy(destoryTarget);
+			// Done once, also when the target is another object.
+			enabled = false;
 		}
 	}
 }
