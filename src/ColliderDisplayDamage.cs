@@ -23,21 +23,24 @@ public class ColliderDisplayDamage : MonoBehaviour {
     }
 
     public void DamageHUDText(string _string) {
-        mText.Add(_string, Color.yellow, 0f);
+        if (mText)
+            mText.Add(_string, Color.yellow, 0f);
     }
 
     public void DamageHUDText(int damage) {
-        // Only this overload checks for a missing HUDText; damage is shown negated, so 25 appears
-        // as -25.
+        // Like every overload, nothing shows while the HUDText is missing (no HUD root, or before
+        // Start); damage is shown negated, so 25 appears as -25.
         if (mText)
             mText.Add(-damage, Color.red, 0f);
     }
 
     public void HealingHUDText(int heal) {
-        mText.Add(heal, Color.cyan, 0f);
+        if (mText)
+            mText.Add(heal, Color.cyan, 0f);
     }
 
     public void InfectionHUDText(int infection) {
-        mText.Add(infection, Color.green, 0f);
+        if (mText)
+            mText.Add(infection, Color.green, 0f);
     }
 }
