@@ -94,7 +94,7 @@ public class ActionProgress : MonoBehaviour
 
 
 
-				// Index 0 is skipped. Buttons still affordable after this spend lose their
+				// Index 0 is skipped. Buttons no longer affordable after this spend lose their
 				// selection and clear the matching flag: 1 healing, 2 infection, 3 attack.
 				for(int i=0; i<_buttonSetting._bottomRButton.Length; i++)
 				{
@@ -102,7 +102,7 @@ public class ActionProgress : MonoBehaviour
 
 
 					
-					if(_buttonSetting._bottomRButton[i].GetComponent<ItemActionProgress>()._point <= UISetting.Instance.pointCount)
+					if(_buttonSetting._bottomRButton[i].GetComponent<ItemActionProgress>()._point > UISetting.Instance.pointCount)
 					{
 						_buttonSetting._bottomRButton[i].GetComponent<ItemActionProgress>()._selectSprite.gameObject.SetActive(false);
 
