@@ -24,9 +24,9 @@ public class Energy : MonoBehaviour
             Vector3 vscreen = Camera.main.WorldToScreenPoint(gameObject.transform.position);
             Vector3 obDir = (Camera.main.transform.position - transform.position).normalized;
             float dot = Vector3.Dot(obDir, Camera.main.transform.forward);
-            // Bars are drawn only while the object sits well off the camera's forward axis
-            // relative to the camera position (dot below 0.6).
-            if(dot < 0.6f)
+            // obDir points back at the camera, so the dot is below 0 only for objects in front of
+            // it; behind it the screen point would be mirrored.
+            if(dot < 0f)
             {
                 // Full and zero health hide the bar, so only damaged living objects show one.
                 if (_hp._hp < _hp._maxHP && _hp._hp > 0)
