@@ -386,10 +386,10 @@ public class FirstPersonController : MonoBehaviour
 		// below.
 		Destroy(gameObject);
 
-        // Goes backwards so RemoveAt does not skip entries.
+        // Goes backwards so RemoveAt does not skip entries; drops destroyed units and this one.
         for (int i = PlayerManager.Instance._commonUnit.Count - 1; i > -1; i--)
         {
-            if ((bool)PlayerManager.Instance._commonUnit[i] != isActiveAndEnabled)
+            if ((bool)PlayerManager.Instance._commonUnit[i] != isActiveAndEnabled || PlayerManager.Instance._commonUnit[i] == gameObject)
             {
                 PlayerManager.Instance._commonUnit.RemoveAt(i);
             }
