@@ -194,9 +194,9 @@ public class BossAI : MonoBehaviour {
 	
 	int DamageNumber(int damage) { // 데미지 숫자 처리
 		int damage1 = 0;
-		// Random.Range with ints excludes the maximum, so the spread is -2 to +1 and a 10 damage
-		// hit deals 8 to 11. Results below 1 become 1, so every hit costs at least 1 HP.
-		int passion = Random.Range(-2, 2);
+		// Random.Range with ints excludes the maximum, so the spread is -2 to +2 and a 10 damage
+		// hit deals 8 to 12. Results below 1 become 1, so every hit costs at least 1 HP.
+		int passion = Random.Range(-2, 3);
 		damage1 = damage + passion;
 		if ( damage1 <= 0) {
 			damage1 = 1; 

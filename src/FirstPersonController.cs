@@ -247,7 +247,7 @@ public class FirstPersonController : MonoBehaviour
                 InfectionRun();
             }
 
-            // Damage is the projectile damage plus a random amount from -2 to 1, never below 1.
+            // Damage is the projectile damage plus a random amount from -2 to 2, never below 1.
             int damage = DamageNumber(other.GetComponent<Projectile>()._damage);
             _hp._hp -= damage;
             GetComponent<ColliderDisplayDamage>().DamageHUDText((int)damage);
@@ -337,9 +337,9 @@ public class FirstPersonController : MonoBehaviour
     int DamageNumber(int damage)
     {
         int _value = 0;
-        // The integer Random.Range does not include its maximum, so the result is -2 to 1. For
-        // example, damage 5 gives 3 to 6.
-        int _damage = Random.Range(-2, 2);
+        // The integer Random.Range does not include its maximum, so the result is -2 to 2. For
+        // example, damage 5 gives 3 to 7.
+        int _damage = Random.Range(-2, 3);
         _value = damage + _damage;
 
         if (_value <= 0)

@@ -94,13 +94,13 @@ public class MudHutAI : MonoBehaviour
     }
     
     /// <summary>
-    /// Random.Range with ints excludes the upper bound, so the offset is -2 to +1; base 10 gives 8
-    /// to 11, and base 1 gives 1 because the result is floored at 1.
+    /// Random.Range with ints excludes the upper bound, so the offset is -2 to +2; base 10 gives 8
+    /// to 12, and base 1 gives 1 because the result is floored at 1.
     /// </summary>
     int DamageNumber(int damage)
     {
         int Damage = 0;
-        int Value = Random.Range(-2, 2);
+        int Value = Random.Range(-2, 3);
         Damage = damage + Value;
         if (Damage <= 0)
         {

@@ -245,12 +245,12 @@ public class ZombieAI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Random.Range with ints excludes the upper bound, so the offset is -2 to 1 and 10 damage
-	/// becomes 8 to 11. The result is never below 1.
+	/// Random.Range with ints excludes the upper bound, so the offset is -2 to 2 and 10 damage
+	/// becomes 8 to 12. The result is never below 1.
 	/// </summary>
 	int DamageNumber(int damage) {
 		int _damageNum = 0;
-		int _randomNum = Random.Range(-2, 2);
+		int _randomNum = Random.Range(-2, 3);
 		_damageNum = damage + _randomNum;
 		if (_damageNum <= 0) {
 			_damageNum = 1;

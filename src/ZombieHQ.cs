@@ -212,7 +212,7 @@ public class ZombieHQ : MonoBehaviour {
 	//ダメージの計算
 	private int DamageNumber(int damage){
 		int hpNumber = 0;
-		int r = UnityEngine.Random.Range (-2, 2);
+		int r = UnityEngine.Random.Range (-2, 3);
 		hpNumber = damage + r;
 		if(hpNumber<=0){
 			hpNumber = 1;
