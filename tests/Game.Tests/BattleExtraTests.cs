@@ -176,6 +176,64 @@ public class BattleExtraTests
         }
     }
 
+    // J49: a hit inside the cure zone starts the cure again: it goes on at the zone's rate, for a
+    // native and a unit alike, not at twice that rate.
+    [Fact]
+    public void AHitInsideTheCureZoneKeepsTheCureRate()
+    {
+        using (Session s = Battle("Game02", true))
+        {
+            Func<float, Vector3> bottom = x => Quaternion.Euler(0, 0, 180 + x) * Vector3.up * 20.2f;
+            GameObject zone = Util.Instance.LoadPrefabInstance("Effects/3D_Buff_01");
+            zone.transform.position = bottom(0);
+            Infection cure = zone.GetComponentInChildren<Infection>();
+            cure._plusInfection = 3;
+            cure._duration = 30;
+            GameObject native = Util.Instance.LoadPrefabInstance("People/People");
+            native.GetComponent<PeopleAI>().walkSpeed = 0;
+            GameObject unit = Util.Instance.LoadPrefabInstance("Characters/Game/Common/CommonCharacter01");
+            unit.GetComponent<HP>()._hp = unit.GetComponent<HP>()._maxHP = 100;
+            native.transform.position = bottom(-6);
+            unit.transform.position = bottom(6);
+            s.Run("wait 1.5");
+            // The first hit infects and starts the cure at once, the second lands inside the zone.
+            for (int hit = 0; hit < 2; hit++)
+            {
+                foreach (GameObject target in new[] { native, unit })
+                {
+                    GameObject shot = Util.Instance.LoadPrefabInstance("Projectiles/ZombieProjectile");
+                    shot.GetComponent<Projectile>()._damage = 1;
+                    shot.transform.rotation = target.transform.rotation;
+                    shot.transform.position = target.transform.position + target.transform.up - target.transform.forward;
+                }
+                s.Run("wait 1.5");
+            }
+            int nativeBefore = native.GetComponent<HP>()._infection, unitBefore = unit.GetComponent<HP>()._infection;
+            s.Run("wait 3");
+            Assert.Equal(nativeBefore + 3 * 3, native.GetComponent<HP>()._infection);
+            Assert.Equal(unitBefore + 3 * 3, unit.GetComponent<HP>()._infection);
+        }
+    }
+
+    // J49: a press refused for short points leaves the armed item ready for the tap, and an item is
+    // placed where tapped also with the camera turned away from the landing view.
+    [Fact]
+    public void AnArmedItemIsPlacedAfterARefusedPressAndWithTheCameraTurned()
+    {
+        using (Session s = Battle("Game02", true, RichRocket))
+        {
+            Func<string, int> zones = name => Enumerable.Range(0, FxManager.Instance.transform.childCount).Count(i => FxManager.Instance.transform.GetChild(i).name == name + "(Clone)");
+            WaitFor(s, () => Points >= 300, 40);
+            Assert.True(Points < 350);
+            s.Run("click " + Item(1), "click " + Item(3), "wait 0.2", "tap Planet/UnitSpawn", "wait 0.2");
+            Assert.Equal(1, zones("3D_Recovery_01"));
+
+            WaitFor(s, () => Points >= 250, 40);
+            s.Run("swipe 0 300", "click " + Item(2), "wait 0.2", "tap Planet/UnitSpawn", "wait 0.2");
+            Assert.Equal(1, zones("3D_Buff_01"));
+        }
+    }
+
     // J49: the missile strike, placed where the zombies besiege the rocket, blasts them for the
     // rocket's attack (give or take 2, as every hit): enough to kill them.
     [Fact]

@@ -66,6 +66,37 @@ public class BattleTests
 
     static int Hp(CharacterKind kind, int id, int level) { return DataTableManager.Instance.HP(kind, id, level); }
 
+    const string Unit = "Characters/Game/Common/CommonCharacter01", Zombie = "Zombie/Common/CommonZombie01";
+
+    // An actor from its prefab (HP 100 where the prefab sets none; a unit so made stands still) on the
+    // ground at polar angle theta from the landing zone and azimuth phi from +x towards +z.
+    static GameObject Put(string prefab, float theta, float phi)
+    {
+        GameObject go = Util.Instance.LoadPrefabInstance(prefab);
+        go.transform.parent = UnitManager.Instance.transform;
+        Ground(go.transform, theta, phi);
+        HP hp = go.GetComponent<HP>();
+        if (hp._hp <= 0)
+            hp._hp = hp._maxHP = 100;
+        return go;
+    }
+
+    static void Ground(Transform t, float theta, float phi)
+    {
+        float a = theta * Mathf.Deg2Rad, b = phi * Mathf.Deg2Rad;
+        t.position = new Vector3(Mathf.Sin(a) * Mathf.Cos(b), Mathf.Cos(a), Mathf.Sin(a) * Mathf.Sin(b)) * 20.2f;
+        t.rotation = Quaternion.FromToRotation(Vector3.up, t.position);
+    }
+
+    // A shot of the prefab that overlaps the target from the next physics step.
+    static void Shoot(GameObject target, string prefab, int damage)
+    {
+        GameObject shot = Util.Instance.LoadPrefabInstance(prefab);
+        shot.GetComponent<Projectile>()._damage = damage;
+        shot.transform.rotation = target.transform.rotation;
+        shot.transform.position = target.transform.position + target.transform.up - target.transform.forward;
+    }
+
     [Fact]
     public void SetupReadsTheStageRowAndShowsTheHud()
     {
@@ -264,6 +295,89 @@ public class BattleTests
             GameObject turned = Assert.Single(Tagged("Zombie", "CommonZombie01"));
             Assert.Equal(Convert.ToInt32(Hp(CharacterKind.Common, 0, 1) / Stage.map[2].ZombiePower), turned.GetComponent<HP>()._maxHP);
             Assert.Equal(100, turned.GetComponent<ZombieAI>()._playerAwayDistance);
+        }
+    }
+
+    // J43, J45, J47: round the planet's bottom, things apart in depth (z) lie close in x and y. A
+    // zombie and a boss still take the nearer of two units and of two natives, and a unit the nearer
+    // of two huts and of two zombies, though the other lies closer in x and y.
+    [Fact]
+    public void UnitsZombiesAndBossesTakeTheNearestTargetCountingDepth()
+    {
+        using (Session s = new Session())
+        {
+            Battle(s, 6);
+            s.Run("tap Planet/LandingZone", "wait 1.5");
+            GameObject zombie = Put(Zombie, 180, 0), boss = Put("Zombie/Boss/BossZombie01", 180, 0);
+            GameObject nearUnit = Put(Unit, 168, 0), farUnit = Put(Unit, 160, 90);
+            GameObject nearNative = Put("People/People", 168, 180), farNative = Put("People/People", 160, 270);
+            Assert.True(Vector2.Distance(farUnit.transform.position, zombie.transform.position) < Vector2.Distance(nearUnit.transform.position, zombie.transform.position));
+            s.Run("wait 1.2");
+            Assert.Same(nearNative.transform, zombie.GetComponent<ZombieAI>()._people);
+            Assert.Same(nearUnit.transform, zombie.GetComponent<ZombieAI>()._player);
+            Assert.Same(nearNative.transform, boss.GetComponent<BossAI>()._people);
+            Assert.Same(nearUnit.transform, boss.GetComponent<BossAI>()._player);
+            foreach (GameObject go in new[] { zombie, boss, nearUnit, farUnit, nearNative, farNative })
+                UnityEngine.Object.Destroy(go);
+
+            Transform nearHut = Engine.Find("Planet/MudHuts/MudHut1").transform, farHut = Engine.Find("Planet/MudHuts/MudHut2").transform;
+            Ground(nearHut, 168, 180);
+            Ground(farHut, 160, 270);
+            GameObject unit = Put(Unit, 180, 0);
+            GameObject nearZombie = Put(Zombie, 168, 0), farZombie = Put(Zombie, 160, 90);
+            s.Run("wait 1.2");
+            Assert.Same(nearHut, unit.GetComponent<CharacterAI>()._defence);
+            Assert.Same(nearZombie.transform, unit.GetComponent<CharacterAI>()._enemy);
+        }
+    }
+
+    // J43, J45: a zombie 12 away in depth but 4 in x and y is out of reach: a unit by its hut stays
+    // there rather than chase it, and the zombie keeps to its road rather than chase the unit.
+    [Fact]
+    public void AZombieFarOffInDepthLeavesAUnitAtItsHutAndKeepsToItsRoad()
+    {
+        using (Session s = new Session())
+        {
+            Battle(s, 2);
+            s.Run("tap Planet/LandingZone", "wait 1.5");
+            Transform hut = Engine.Find("Planet/MudHuts/MudHut1").transform;
+            Ground(hut, 174, 0);
+            GameObject unit = Put(Unit, 180, 0);
+            unit.GetComponent<CharacterAI>().walkSpeed = 2;
+            GameObject zombie = Put(Zombie, 144, 90);
+            Vector3 road = zombie.transform.position;
+            s.Run("wait 3");
+            Assert.True(Vector3.Distance(unit.transform.position, hut.position) < 3f, "the unit stays at its hut");
+            Assert.True(Vector3.Distance(zombie.transform.position, road) < 1f, "the zombie stays on its road");
+        }
+    }
+
+    // J43, J45, J48: two shots landing in one physics step on a unit, a zombie and a native, each
+    // with 1 HP left, end each of them once: one zombie from the unit, one from the native, one kill.
+    [Fact]
+    public void TwoShotsInOneStepEndAUnitAZombieAndANativeOnce()
+    {
+        using (Session s = new Session())
+        {
+            Battle(s, 2);
+            s.Run("tap Planet/LandingZone", "wait 1.5");
+            GameObject unit = Put(Unit, 150, 0), zombie = Put("Zombie/Common/CommonZombie02", 150, 120), native = Put("People/People", 150, 240);
+            foreach (GameObject go in new[] { unit, zombie, native })
+                go.GetComponent<HP>()._hp = 1;
+            s.Run("wait 1.2");
+            Vector3 unitAt = unit.transform.position, nativeAt = native.transform.position;
+            int kills = GameManager.Instance._killZombie;
+            for (int i = 0; i < 2; i++)
+            {
+                Shoot(unit, "Projectiles/ZombieProjectile", 5);
+                Shoot(zombie, "Projectiles/PlayerProjectile", 5);
+                Shoot(native, "Projectiles/ZombieProjectile", 5);
+            }
+            s.Run("wait 0.1");
+            Assert.True(unit == null && zombie == null && native == null);
+            Assert.Single(Tagged("Zombie", "CommonZombie01").Where(z => Vector3.Distance(z.transform.position, unitAt) < 3f));
+            Assert.Single(Tagged("Zombie", "CommonZombie01").Where(z => Vector3.Distance(z.transform.position, nativeAt) < 3f));
+            Assert.Equal(kills + 1, GameManager.Instance._killZombie);
         }
     }
 
