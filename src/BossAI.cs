@@ -194,9 +194,9 @@ public class BossAI : MonoBehaviour {
 	
 	int DamageNumber(int damage) { // 데미지 숫자 처리
 		int damage1 = 0;
-		// Random.Range with ints excludes the maximum, so the spread is -2 to +1 and a 10 damage
-		// hit deals 8 to 11. Results below 1 become 1, so every hit costs at least 1 HP.
-		int passion = Random.Range(-2, 2);
+		// Random.Range with ints excludes the maximum, so the spread is -2 to +2 and a 10 damage
+		// hit deals 8 to 12. Results below 1 become 1, so every hit costs at least 1 HP.
+		int passion = Random.Range(-2, 3);
 		damage1 = damage + passion;
 		if ( damage1 <= 0) {
 			damage1 = 1; 
@@ -267,7 +267,7 @@ public class BossAI : MonoBehaviour {
 	public Transform FindTarget()
 	{
 		
-		// Ranks each Player by 2D distance using x and y only. Each starts at rank 1 and gains 1
+		// Ranks each Player by distance. Each starts at rank 1 and gains 1
 		// per strictly closer object, so the nearest has rank 1. Distances 3, 5, 3 give ranks 1,
 		// 3, 1; ties share rank 1 and the last one in the array wins. Returns null when none
 		// exist, and every tagged object needs ApproachId.
@@ -287,7 +287,7 @@ public class BossAI : MonoBehaviour {
 				return null;
 			}
 			
-			player[i]._approach = Vector2.Distance (playerobj[i].transform.position, transform.position);
+			player[i]._approach = Vector3.Distance (playerobj[i].transform.position, transform.position);
 		}
 		
 		for (int i = 0; i < player.Length; i++)
@@ -339,7 +339,7 @@ public class BossAI : MonoBehaviour {
 				return null;
 			}
 			
-			people[i]._approach = Vector2.Distance (peopleobj[i].transform.position, transform.position);
+			people[i]._approach = Vector3.Distance (peopleobj[i].transform.position, transform.position);
 		}
 		
 		for (int i = 0; i < people.Length; i++)

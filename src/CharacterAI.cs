@@ -51,6 +51,7 @@ public class CharacterAI : MonoBehaviour
     /// Guards OnTriggerStay so that only one Healing repeat is started per zone entry.
     /// </summary>
     private bool _healing;
+    private bool _dieCheck;             // Die ran already; the destroy waits for the frame end.
     #endregion
     //======================================================================
 
@@ -186,7 +187,7 @@ public class CharacterAI : MonoBehaviour
                 if (_enemy)
                 {
                     // 방어구가 존재하는 적 주변이면.
-                    if (Vector2.Distance(_enemy.position, transform.position) < _enemyAwayDistance)
+                    if (Vector3.Distance(_enemy.position, transform.position) < _enemyAwayDistance)
                     {
                         Vector3 dir = Vector3.zero;
                         Vector3 position = Vector3.zero;
@@ -425,6 +426,8 @@ public class CharacterAI : MonoBehaviour
             _infection = false;
 
             infection = other.GetComponent<Infection>();
+            // A hit inside the zone lands here again; the running cure is replaced, not doubled.
+            CancelInvoke("InfectionCure");
             InvokeRepeating("InfectionCure", 0.0f, 1.0f);
             
             InfectionCancel();
@@ -514,6 +517,9 @@ public class CharacterAI : MonoBehaviour
     // 캐릭터 죽음.
     void Die()
     {        
+        if (_dieCheck) { return; }
+        _dieCheck = true;
+
         GameObject dieFX = SingletonDontDestroy<Util>.Instance.LoadPrefabInstance("Effects/3D_Dead_02");
         dieFX.transform.parent = FxManager.Instance.transform;
         dieFX.transform.position = transform.position + Vector3.up;
@@ -795,7 +801,7 @@ public class CharacterAI : MonoBehaviour
             /*-----------------------------------------------------*/
 
             // e번째 me의 위치와 자신의 위치를 비교해서 거리를 _ap에 각각 넣어준다.
-            enemy[i]._approach = Vector2.Distance(enemyobj[i].transform.position, transform.position);
+            enemy[i]._approach = Vector3.Distance(enemyobj[i].transform.position, transform.position);
         }
 
         /*-----------------------------------------------------*/
@@ -877,7 +883,7 @@ public class CharacterAI : MonoBehaviour
             /*-----------------------------------------------------*/
 
             // e번째 me의 위치와 자신의 위치를 비교해서 거리를 _ap에 각각 넣어준다.
-            defence[i]._approach = Vector2.Distance(defenceobj[i].transform.position, transform.position);
+            defence[i]._approach = Vector3.Distance(defenceobj[i].transform.position, transform.position);
         }
 
         /*-----------------------------------------------------*/

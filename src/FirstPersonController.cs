@@ -38,6 +38,7 @@ public class FirstPersonController : MonoBehaviour
 
     bool _infection;
     bool _healing;
+    bool _dieCheck;
 
     private float _refindTime;
 
@@ -126,8 +127,7 @@ public class FirstPersonController : MonoBehaviour
 
             else if (_enemy)
             {
-                // Vector2.Distance drops z, so the distance uses only x and y.
-                float _distance = Vector2.Distance(_enemy.position, transform.position);
+                float _distance = Vector3.Distance(_enemy.position, transform.position);
             
                 // 적타겟과의 거리
                 if (_distance > _enemyAwayDistance)
@@ -247,7 +247,7 @@ public class FirstPersonController : MonoBehaviour
                 InfectionRun();
             }
 
-            // Damage is the projectile damage plus a random amount from -2 to 1, never below 1.
+            // Damage is the projectile damage plus a random amount from -2 to 2, never below 1.
             int damage = DamageNumber(other.GetComponent<Projectile>()._damage);
             _hp._hp -= damage;
             GetComponent<ColliderDisplayDamage>().DamageHUDText((int)damage);
@@ -277,6 +277,8 @@ public class FirstPersonController : MonoBehaviour
         {
             _infection = false;
             infection = other.GetComponent<Infection>();
+            // A hit inside the zone lands here again; the running cure is replaced, not doubled.
+            CancelInvoke("InfectionCure");
             InvokeRepeating("InfectionCure", 0, 1f);
             // Stops the infection countdown as soon as curing starts.
             InfectionCancel();
@@ -335,9 +337,9 @@ public class FirstPersonController : MonoBehaviour
     int DamageNumber(int damage)
     {
         int _value = 0;
-        // The integer Random.Range does not include its maximum, so the result is -2 to 1. For
-        // example, damage 5 gives 3 to 6.
-        int _damage = Random.Range(-2, 2);
+        // The integer Random.Range does not include its maximum, so the result is -2 to 2. For
+        // example, damage 5 gives 3 to 7.
+        int _damage = Random.Range(-2, 3);
         _value = damage + _damage;
 
         if (_value <= 0)
@@ -365,6 +367,13 @@ public class FirstPersonController : MonoBehaviour
 
     void Die()
     {
+        // Two hits in one step, or a hit and the infection, both reach here before the destroy.
+        if (_dieCheck)
+        {
+            return;
+        }
+        _dieCheck = true;
+
 		GameObject deadFX = Util.Instance.LoadPrefabInstance("Effects/3D_Dead_02");
 		deadFX.transform.parent = FxManager.Instance.transform;
 		deadFX.transform.position = transform.position + Vector3.up;
@@ -377,10 +386,10 @@ public class FirstPersonController : MonoBehaviour
 		// below.
 		Destroy(gameObject);
 
-        // Goes backwards so RemoveAt does not skip entries.
+        // Goes backwards so RemoveAt does not skip entries; drops destroyed units and this one.
         for (int i = PlayerManager.Instance._commonUnit.Count - 1; i > -1; i--)
         {
-            if ((bool)PlayerManager.Instance._commonUnit[i] != isActiveAndEnabled)
+            if ((bool)PlayerManager.Instance._commonUnit[i] != isActiveAndEnabled || PlayerManager.Instance._commonUnit[i] == gameObject)
             {
                 PlayerManager.Instance._commonUnit.RemoveAt(i);
             }
@@ -524,7 +533,7 @@ public class FirstPersonController : MonoBehaviour
 
 
     /// <summary>
-    /// Ranks zombies by 2D distance; the one with no closer rival keeps _id 1 and is returned.
+    /// Ranks zombies by distance; the one with no closer rival keeps _id 1 and is returned.
     /// </summary>
     public Transform FindTarget()
     {
@@ -546,7 +555,7 @@ public class FirstPersonController : MonoBehaviour
                 return null;
             }
 
-            enemy[i]._approach = Vector2.Distance(enemyobj[i].transform.position, transform.position);
+            enemy[i]._approach = Vector3.Distance(enemyobj[i].transform.position, transform.position);
         }
 
         for (int ii = 0; ii < enemy.Length; ii++)

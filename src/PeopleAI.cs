@@ -16,6 +16,7 @@ public class PeopleAI : MonoBehaviour
 
     private bool _infection;
     private bool _healing;
+    private bool _dieCheck;
     public bool _rocheckIn;
 
     private Healing heal;
@@ -188,6 +189,8 @@ public class PeopleAI : MonoBehaviour
 
                 infection = other.GetComponent<Infection>();
 
+                // A hit inside the zone lands here again; the running cure is replaced, not doubled.
+                CancelInvoke("InfectionCure");
                 InvokeRepeating("InfectionCure", 0.0f, 1.0f);
 
                 // The drain stops as the cure starts; leaving the zone ends the cure but does not
@@ -273,6 +276,13 @@ public class PeopleAI : MonoBehaviour
     /// </summary>
     void Die()
     {
+        // Two hits in one step, or a hit and the infection, both reach here before the destroy.
+        if (_dieCheck)
+        {
+            return;
+        }
+        _dieCheck = true;
+
         GameObject zombie = SingletonDontDestroy<Util>.Instance.LoadPrefabInstance("Zombie/Common/CommonZombie01");
         zombie.transform.parent = UnitManager.Instance.transform;
 

@@ -29,6 +29,7 @@ public class ZombieAI : MonoBehaviour {
     public bool _check;
     public bool _specialCheck;
     public bool _waitCheck;
+    bool _dieCheck;
     float _refindTime;
     public string _str;
 
@@ -153,7 +154,7 @@ public class ZombieAI : MonoBehaviour {
         // 플레이어에게 갈수 있으면
         if (_player) {
             // 플레이어 멀어짐. 다시 이동.
-            if (Vector2.Distance(_player.position, transform.position) > _playerAwayDistance) {
+            if (Vector3.Distance(_player.position, transform.position) > _playerAwayDistance) {
                 // Beyond _playerAwayDistance the zombie walks its waypoints in list order; with
                 // none left it stays still.
                 if (_warkPosition.Count > 0) {
@@ -233,7 +234,9 @@ public class ZombieAI : MonoBehaviour {
 				GetComponent<ColliderDisplayDamage>().DamageHUDText(_damage);
 			}
 		}
-		if (_hp._hp <= 0) {			
+		// _dieCheck makes Die run once when several hits land before the destroy at frame end.
+		if (_hp._hp <= 0 && !_dieCheck) {
+			_dieCheck = true;
 			Die();
 		}
         if (_defenceObject != isActiveAndEnabled) {
@@ -242,12 +245,12 @@ public class ZombieAI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Random.Range with ints excludes the upper bound, so the offset is -2 to 1 and 10 damage
-	/// becomes 8 to 11. The result is never below 1.
+	/// Random.Range with ints excludes the upper bound, so the offset is -2 to 2 and 10 damage
+	/// becomes 8 to 12. The result is never below 1.
 	/// </summary>
 	int DamageNumber(int damage) {
 		int _damageNum = 0;
-		int _randomNum = Random.Range(-2, 2);
+		int _randomNum = Random.Range(-2, 3);
 		_damageNum = damage + _randomNum;
 		if (_damageNum <= 0) {
 			_damageNum = 1;
@@ -335,7 +338,7 @@ public class ZombieAI : MonoBehaviour {
                 return null;
             }
 
-            player[i]._approach = Vector2.Distance(playerobj[i].transform.position, this.transform.position);
+            player[i]._approach = Vector3.Distance(playerobj[i].transform.position, this.transform.position);
 
         }
         
@@ -378,7 +381,7 @@ public class ZombieAI : MonoBehaviour {
                 Debug.LogWarning("Missing object");
                 return null;
             }
-            people[i]._approach = Vector2.Distance(peopleobj[i].transform.position, this.transform.position);
+            people[i]._approach = Vector3.Distance(peopleobj[i].transform.position, this.transform.position);
 
         }
 
