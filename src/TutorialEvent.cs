@@ -203,7 +203,7 @@ public class TutorialEvent : MonoBehaviour
     public void TutorialEvent07()
     {
         SoundManager.Instance.PlaySound("Game/effectNotify", 0f, new Vector3(0, 0, 0), false);
-        _tutorial09.SetActive(false);
+        _tutorial10.SetActive(false);
         TutorialManager.Instance.MissileAttack();        
     }
 

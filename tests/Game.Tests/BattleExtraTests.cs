@@ -332,7 +332,9 @@ public class BattleExtraTests
             s.Run("wait 15.2");
             Assert.Equal(row(14), Label(s, Blind + "Tutorial10/PlaceHelp"));
 
-            s.Run("click " + Blind + "Tutorial10/Sprite", "wait 1.2", "click HUDRoot/HUDTextTutorial11(Clone)/TutorialUI11(Clone)", "wait 1");
+            s.Run("click " + Blind + "Tutorial10/Sprite", "wait 0.1");
+            Assert.Equal("", Label(s, Blind + "Tutorial10/PlaceHelp"));   // the tapped hint closes at once
+            s.Run("wait 1.1", "click HUDRoot/HUDTextTutorial11(Clone)/TutorialUI11(Clone)", "wait 1");
             Assert.NotNull(Engine.Find("Planet/Fx/MissileBomb(Clone)"));
             Assert.DoesNotContain("Tutorial", s.Run("show GameUI"));
             Assert.Equal(1f, Time.timeScale);
