@@ -725,9 +725,9 @@ public class UISetting : MonoBehaviour {
 		GoogleConnet.Instance.BossKillLeaderboard();
 		GoogleConnet.Instance.AboriginalRescueLeaderboard();
 
-		// The stored star count is overwritten with this run's result, even if it is lower. It
-		// must be written after the improvement step above reads the old value.
-		VerifyManager.Instance._star[_stage] = _cont;
+		// The stored star count keeps the best result, so a lower run does not lower it. It must be
+		// written after the improvement step above reads the old value.
+		VerifyManager.Instance._star[_stage] = Math.Max(VerifyManager.Instance._star[_stage], _cont);
 		// Saved under the zero-based stage index. For example, stage 0 uses key "Star0".
 		PlayerPrefs.SetInt("Star"+_stage, VerifyManager.Instance._star[_stage]);
 		_gameVictory.SetActive(true);

@@ -411,13 +411,14 @@ public class BattleTests
         }
     }
 
-    // Plays stage 2 from the lobby's stage map until every HQ is down; returns the kills.
-    static void WinStage2(Session s)
+    // Plays stage 2 from the lobby's stage map until every HQ is down, the first unit sent after
+    // idle seconds of play; returns the kills.
+    static void WinStage2(Session s, int idle = 0)
     {
         s.Run("click UI/MainPanel/BottomRightAnchor/Panel/GameStartButton", "wait 1",
             "click UI/Planet/BottomAnchor/Panel/PlanetInButton", "wait 1", "click " + Map + "1/GameButton", "wait 3");
         Assert.Equal("Game02", Engine.CurrentScene);
-        s.Run("tap Planet/LandingZone", "wait 2");
+        s.Run("tap Planet/LandingZone", "wait 2", "wait " + idle);
         HP hq = Engine.Find("Planet/ZombieHQs/ZombieHQ1").GetComponent<HP>();
         Assert.True(Until(s, () => { s.Run(Click(Row1 + "0")); return hq == null || hq._hp < hq._maxHP; }, 110, 2f));
         Assert.True(Until(s, () => { s.Run(Click(Row1 + "0")); return GameManager.Instance._gameState == GameState.VictoryEnd; }, 110, 2f));
@@ -474,6 +475,22 @@ public class BattleTests
             Assert.Equal(coins, PlayerPrefs.GetInt("Coin"));
             Assert.Equal(3, PlayerPrefs.GetInt("CurrentPlanet"));
             Assert.Equal(2, PlayerPrefs.GetInt("StageCount"));
+            Assert.Equal(3, PlayerPrefs.GetInt("StarCont"));
+        }
+    }
+
+    // A slower replay (two stars) keeps the stage's three stars and the total, so a later
+    // three-star replay has nothing to add.
+    [Fact]
+    public void ReplayingWithFewerStarsKeepsTheBestStarsAndTheTotal()
+    {
+        using (Session s = new Session())
+        {
+            Seed(s, 3, () => { PlayerPrefs.SetInt("Star1", 3); PlayerPrefs.SetInt("StarCont", 3); PlayerPrefs.SetInt("RocketLevel", 20); PlayerPrefs.SetInt("CommonCharacterLevel0", 10); });
+            WinStage2(s, 100);
+            Assert.True(UISetting.Instance._time >= 120);
+            Assert.False(Active(Won + "/FullStarSprite03"));
+            Assert.Equal(3, PlayerPrefs.GetInt("Star1"));
             Assert.Equal(3, PlayerPrefs.GetInt("StarCont"));
         }
     }
