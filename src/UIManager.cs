@@ -337,6 +337,11 @@ public class UIManager : MonoBehaviour
         _couponButton.GetComponent<BoxCollider>().enabled = chek;
         _gemButton.GetComponent<BoxCollider>().enabled = chek;
         _freeGemButton.GetComponent<BoxCollider>().enabled = chek;
+        // The gem buttons stay shut until the store has loaded its products, as at Start.
+        if(GoogleBillingManager.isInited == false)
+        {
+            GemCollider(false);
+        }
     }
 
     /// <summary>
