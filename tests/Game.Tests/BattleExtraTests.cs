@@ -200,12 +200,7 @@ public class BattleExtraTests
             for (int hit = 0; hit < 2; hit++)
             {
                 foreach (GameObject target in new[] { native, unit })
-                {
-                    GameObject shot = Util.Instance.LoadPrefabInstance("Projectiles/ZombieProjectile");
-                    shot.GetComponent<Projectile>()._damage = 1;
-                    shot.transform.rotation = target.transform.rotation;
-                    shot.transform.position = target.transform.position + target.transform.up - target.transform.forward;
-                }
+                    BattleTests.Shoot(target, "Projectiles/ZombieProjectile", 1);
                 s.Run("wait 1.5");
             }
             int nativeBefore = native.GetComponent<HP>()._infection, unitBefore = unit.GetComponent<HP>()._infection;

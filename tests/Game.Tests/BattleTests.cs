@@ -89,7 +89,7 @@ public class BattleTests
     }
 
     // A shot of the prefab that overlaps the target from the next physics step.
-    static void Shoot(GameObject target, string prefab, int damage)
+    internal static void Shoot(GameObject target, string prefab, int damage)
     {
         GameObject shot = Util.Instance.LoadPrefabInstance(prefab);
         shot.GetComponent<Projectile>()._damage = damage;
